@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class BannerIDSupplier
+{
+	private static char[] IDs = {'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H', 'I', 'J', 'K', 'L', 'M', 'N', 'O', 'P', 'Q', 'R', 'S', 'T', 'U', 'V', 'W', 'X', 'Y', 'Z'};
+	
+	private static int counter = -1;
+	private static int idNum = 0;
+	
+	public static string getNextID()
+	{
+		counter++;
+		if(counter < IDs.Length)
+		{
+			return "" + IDs[counter];
+		}
+		else
+		{
+			int temp = counter % IDs.Length;
+			if(temp == 0)
+			{
+				idNum ++;
+			}
+			return IDs[temp] + "" + idNum;
+		}
+	}
+	public static void reset()
+	{
+		counter = -1;
+
+	}
+}

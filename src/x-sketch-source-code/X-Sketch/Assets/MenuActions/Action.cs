@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface MenuAction {
+    void initialize();
+    void execute();
+}
