@@ -108,10 +108,10 @@ public static class Host
         EngineHost.SetMouseButton(0, true);
         Frames(1);
         EngineHost.SetMouseButton(0, false);
-        Frames(1);
+        Frames(2); // and the repaint after the click
     }
 
-    private static string F(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+    private static string F(float f) { return (Math.Abs(f) < 0.005f ? 0f : f).ToString("0.##", CultureInfo.InvariantCulture); }
     private static string F(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 
     public static void PrintScreen(TextWriter output)
@@ -129,12 +129,15 @@ public static class Host
 
     public static void PrintObjects(TextWriter output)
     {
+        foreach (Camera camera in Camera.allCameras)
+            output.WriteLine("camera " + F(camera.transform.position) + " rotation " + F(camera.transform.eulerAngles) + " fov " + F(camera.fieldOfView)
+                + " background (" + F(camera.backgroundColor.r) + ", " + F(camera.backgroundColor.g) + ", " + F(camera.backgroundColor.b) + ")");
         foreach (GameObject go in EngineHost.SceneObjects)
         {
             Renderer renderer = go.GetComponent<Renderer>();
             if (!go.activeInHierarchy || renderer == null || !renderer.enabled) continue;
             Material material = renderer.sharedMaterial;
-            string line = go.name + " " + F(go.transform.position) + " scale " + F(go.transform.lossyScale);
+            string line = go.name + " " + F(go.transform.position) + " rotation " + F(go.transform.eulerAngles) + " scale " + F(go.transform.lossyScale);
             if (material != null)
             {
                 line += " material \"" + material.name + "\" color (" + F(material.color.r) + ", " + F(material.color.g) + ", "

@@ -4,6 +4,7 @@ public class RightScript : AbstractSelectionScript {
 	
 	private void OnMouseUp()
 	{
+		if (!isDragging) return;
 		RenderObjectCoordinate.instance.clearLines();
 		isDragging = false;
 		showCoordinateTextBox = false; // for performance

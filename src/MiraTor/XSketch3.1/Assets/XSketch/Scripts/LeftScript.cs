@@ -8,6 +8,7 @@ public class LeftScript : AbstractSelectionScript
 	
 	void OnMouseUp ()
 	{
+		if (!isDragging) return;
 		RenderObjectCoordinate.instance.clearLines();
 		this.isDragging = false;
 		
