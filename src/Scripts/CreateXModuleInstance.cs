@@ -738,6 +738,7 @@ public class CreateXModuleInstance : MonoBehaviour
 		{
 			fileIO.saveScene(filename);
 	        saveFileName = filename;
+	        renderSaveInfo();
 	    }
 		Mouse.disable = false;
 	}

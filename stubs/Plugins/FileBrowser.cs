@@ -27,6 +27,7 @@ public class FileBrowser : MonoBehaviour
     {
         Show(Mode.Save, title, callback, dataDir, rect, "Save");
         fileName = string.Empty;
+        GUI.FocusControl("FileName");
     }
 
     public void HACKBrowser(string title, FinishedCallback callback, string startDir, Rect rect, string okText)
@@ -58,6 +59,7 @@ public class FileBrowser : MonoBehaviour
         float top = rect.y + 30f;
         if (mode == Mode.Save)
         {
+            GUI.SetNextControlName("FileName");
             fileName = GUI.TextField(new Rect(rect.x + 20f, top, rect.width - 40f, 22f), fileName);
             top += 30f;
         }

@@ -37,6 +37,7 @@ namespace UnityEngine
         internal static List<EngineHost.Control> s_Controls = new List<EngineHost.Control>();
         internal static Rect? s_Focus;
         internal static bool s_FocusClaimed;
+        private static string s_NextControlName, s_FocusRequest;
 
         public static GUISkin skin { get { return s_Skin ?? s_DefaultSkin; } set { s_Skin = value; } }
         public static Color color { get; set; }
@@ -110,9 +111,18 @@ namespace UnityEngine
             return value;
         }
 
+        public static void SetNextControlName(string name) { s_NextControlName = name; }
+        public static void FocusControl(string name) { s_FocusRequest = name; }
+
         public static string TextField(Rect position, string text)
         {
             Rect screenRect = new Rect(position.x + s_Offset.x, position.y + s_Offset.y, position.width, position.height);
+            if (s_NextControlName != null && s_NextControlName == s_FocusRequest)
+            {
+                s_Focus = screenRect;
+                s_FocusRequest = null;
+            }
+            s_NextControlName = null;
             if (enabled && Input.GetMouseButtonDown(0) && screenRect.Contains(MouseGUI))
             {
                 s_Focus = screenRect;

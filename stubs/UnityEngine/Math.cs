@@ -176,9 +176,9 @@ namespace UnityEngine
                 double m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
                 double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
                 double m00 = 1 - 2 * (y * y + z * z), m20 = 2 * (x * z - w * y);
-                double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
-                double ex = Math.Asin(sx), ey, ez;
-                if (Math.Abs(sx) < 0.9999999)
+                double cx = Math.Sqrt(m02 * m02 + m22 * m22);
+                double ex = Math.Atan2(-m12, cx), ey, ez;
+                if (cx > 1e-6)
                 {
                     ey = Math.Atan2(m02, m22);
                     ez = Math.Atan2(m10, m11);

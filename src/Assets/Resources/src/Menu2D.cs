@@ -76,7 +76,7 @@ public class Menu2D : MonoBehaviour {
 			
 			int buttonCounter = 1;
 			
-			Rect foldOutRect = new Rect(startPosLeft+groupCounter*menuGroupWidth, startPosTop+menuGroupHeight, menuGroupWidth, menuGroupHeight*menuGroup.getMenuItems().Count);
+			Rect foldOutRect = new Rect(startPosLeft+groupCounter*menuGroupWidth, startPosTop+menuGroupHeight, menuGroupWidth*2, menuGroupHeight*menuGroup.getMenuItems().Count);
 			
 			foreach (MenuItem menuItem in menuGroup.getMenuItems()) {
 

@@ -50,7 +50,7 @@ public class PrintJob : MonoBehaviour {
 		if(!File.Exists(path+Path.DirectorySeparatorChar+"unityPrint.html")){
 			fs = new FileStream(path+Path.DirectorySeparatorChar+"unityPrint.html",FileMode.Create);
 			w = new BinaryWriter(fs);
-			w.Write("<html><body onLoad=\"window.print()\"><img src=\"file:"+Path.DirectorySeparatorChar+Path.DirectorySeparatorChar+Path.DirectorySeparatorChar+path+Path.DirectorySeparatorChar+"screenshot.png\"/></body></html>");
+			w.Write(("<html><body onLoad=\"window.print()\"><img src=\"file:"+Path.DirectorySeparatorChar+Path.DirectorySeparatorChar+Path.DirectorySeparatorChar+path+Path.DirectorySeparatorChar+"screenshot.png\"/></body></html>").ToCharArray());
 			w.Close();
 			fs.Close();
 		}

@@ -417,7 +417,7 @@ public class FileIO : MonoBehaviour {
                         leftConnectors.Clear();
                         column1Connectors.Clear();
                         column2Connectors.Clear();
-                        topChildren.Clear();
+                        topChildren = new ArrayList();
                     } else if (reader.Name.Equals("Accessory")) {
                         // Load the saved accessory 
                         GameObject objPrefab = (GameObject)Resources.Load("Accessories/" + accessoryFilename);
