@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace XSketch.Tests
 {
@@ -28,6 +29,18 @@ namespace XSketch.Tests
                 $"point {x1} 0 {z1}", "down", "up",
                 $"point {x1} {height} {z1}", "frames 2", "down", "up", "frames 2",
             };
+        }
+
+        // the list of materials as drawn in each `screen`, in order
+        public static string[] Materials(string output)
+        {
+            return Regex.Matches(output, "label +\\[60,190 200x2000\\] \"(.*)\"").Select(m => m.Groups[1].Value.Replace("\\n", "\n")).ToArray();
+        }
+
+        // the `objects` lines of the objects with that name
+        public static string[] Objects(string output, string name)
+        {
+            return output.Split('\n').Where(l => l.StartsWith(name + " (")).ToArray();
         }
 
         public string Run(params string[][] parts)
