@@ -142,6 +142,9 @@ public static class Host
             {
                 line += " material \"" + material.name + "\" color (" + F(material.color.r) + ", " + F(material.color.g) + ", "
                     + F(material.color.b) + ", " + F(material.color.a) + ")";
+                if (material.mainTextureScale != new Vector2(1f, 1f) || material.mainTextureOffset != Vector2.zero)
+                    line += " tiling (" + F(material.mainTextureScale.x) + ", " + F(material.mainTextureScale.y) + ") offset ("
+                        + F(material.mainTextureOffset.x) + ", " + F(material.mainTextureOffset.y) + ")";
                 if (material.mainTexture != null)
                     line += " texture \"" + material.mainTexture.name + "\" " + material.mainTexture.width + "x" + material.mainTexture.height;
             }

@@ -17,7 +17,8 @@ namespace XSketch.Tests
             using (Session session = new Session())
             {
                 File.WriteAllBytes(Path.Combine(session.Data, "logo.png"), new UnityEngine.Texture2D(4, 3).EncodeToPNG());
-                string output = session.Run(Session.StartBuilding, Session.Draw(0.5f, 0.5f, 20.5f, 0.5f, 20f), OnTop, PictureOnBanner,
+                string[] moveConnector = { "point 11.1 0.7 -0.2", "down", "wait 0.3", "point 15.1 0.7 -0.2", "frames 3", "up", "frames 2" };
+                string output = session.Run(Session.StartBuilding, Session.Draw(0.5f, 0.5f, 20.5f, 0.5f, 20f), OnTop, moveConnector, PictureOnBanner,
                     new[] { "click Menu..." }, AddCounter,
                     new[] { "click File", "click Save X-Sketch", "type booth", "click Save", "wait 7", "screen" },
                     new[] { "click Menu...", "click Clear", "frames 2", "click File", "click Open X-Sketch", "screen", "click booth", "click Load", "frames 3", "screen", "objects" },
@@ -28,6 +29,7 @@ namespace XSketch.Tests
                 Assert.Contains("label     [415,1016 350x30] \"Your sketch: '" + xml + "/booth' was saved\"", output);
                 Assert.Contains("toggle    [410,342 460x22] \"booth\"", output);
                 string[] lists = Session.Materials(output);
+                Assert.Contains("1 x 50 cm", lists[0]);
                 Assert.Contains("Accessories\n1 Counter\n\nBanner A 180 x 190 cm", lists[0]);
                 Assert.Equal("", lists[1]);
                 Assert.Equal(lists[0], lists[2]);
@@ -39,12 +41,18 @@ namespace XSketch.Tests
         }
 
         [Fact]
-        public void ATemplateOpensAndRedrawsTheSketch()
+        public void ATemplateOpensAndRedrawsTheSketchWithItsPictures()
         {
             using (Session session = new Session())
             {
+                string templates = Path.Combine(session.Data, "XSketchData", "Templates");
+                Directory.CreateDirectory(Path.Combine(templates, "Pictures"));
+                File.WriteAllBytes(Path.Combine(templates, "Pictures", "logo.png"), new UnityEngine.Texture2D(4, 3).EncodeToPNG());
+                string corner = File.ReadAllText(Path.Combine(templates, "Corner.xml"));
+                File.WriteAllText(Path.Combine(templates, "Corner.xml"), corner.Replace("<CanvasBackImagePath />", "<CanvasBackImagePath>logo.png</CanvasBackImagePath>"));
                 string output = session.Run(Session.StartBuilding,
-                    new[] { "click Menu...", "click File", "click Open Template", "screen", "click Corner", "click Load", "frames 2", "screen" });
+                    new[] { "click Menu...", "click File", "click Open Template", "screen", "click Corner", "click Load", "frames 2", "screen", "objects" });
+                Assert.Equal(2, Session.Objects(output, "Canvas").Count(l => l.EndsWith("color (1, 1, 1, 1) texture \"logo\" 4x3")));
                 Assert.Contains("box       [390,312 500x400] \"Load Templates\"", output);
                 Assert.Contains("label     [0,15 1280x50] \"Corner stand\"", output);
                 Assert.Equal("Modules\n3 x 30 cm\n4 x 90 cm\n10 x 100 cm\n\nCubes\n6\n\n10 Connectors\n\n3 16x16 Feet\n\nBanner A 230 x 190 cm\n"

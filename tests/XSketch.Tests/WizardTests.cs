@@ -12,11 +12,12 @@ namespace XSketch.Tests
             using (Session session = new Session())
             {
                 string output = session.Run("click TRUSSwire 20x20cm", "mouse 145 609", "down", "up", "type Booth 7",
-                    "mouse 96 218", "down", "up", "click start building", "wait 0.5", "screen", "wait 1.5", "screen", "objects");
+                    "mouse 96 218", "down", "up", "objects", "click start building", "wait 0.5", "screen", "wait 1.5", "screen", "objects");
+                Assert.Contains("scale (70, 0.1, 50) material \"SketchSceneMaterial20x20 (Instance)\" color (1, 1, 1, 1) tiling (7, 5) offset (0, 0)", output);
                 Assert.Contains("box       [0,0 1280x1024] \"\" alpha=0.5", output);
                 Assert.Contains("label     [0,15 1280x50] \"Booth 7\"", output);
                 Assert.Contains("\"System: TRUSSwire\"", output);
-                Assert.Contains("Scene (0, 0, 0) rotation (0, 0, 0) scale (70, 0.1, 50) material \"SketchSceneMaterial20x20 (Instance)\"", output);
+                Assert.Contains("Scene (0, 0, 0) rotation (0, 0, 0) scale (70, 0.1, 50) material \"SketchSceneMaterial20x20 (Instance)\" color (1, 1, 1, 1) tiling (7, 5)", output);
             }
         }
 
