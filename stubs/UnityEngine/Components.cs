@@ -58,7 +58,7 @@ namespace UnityEngine
             set { m_Material = value; m_OwnsMaterial = false; }
         }
 
-        public Bounds bounds { get { return transform.WorldBounds(Vector3.zero, Vector3.one); } }
+        public Bounds bounds { get { return transform.WorldBounds(); } }
 
         internal override Component CloneFor(GameObject owner)
         {
@@ -88,15 +88,10 @@ namespace UnityEngine
     {
         private bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public virtual Bounds bounds { get { return transform.WorldBounds(Vector3.zero, Vector3.one); } }
+        public Bounds bounds { get { return transform.WorldBounds(); } }
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public Vector3 size = Vector3.one;
-        public override Bounds bounds { get { return transform.WorldBounds(center, size); } }
-    }
+    public class BoxCollider : Collider { }
 
     public class TextMesh : Component
     {
@@ -106,7 +101,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 
         public static Camera[] allCameras
@@ -130,7 +124,7 @@ namespace UnityEngine
             float nx = 2f * position.x / Screen.width - 1f, ny = 2f * position.y / Screen.height - 1f;
             Vector3 local = new Vector3(nx * TanHalfFov * Aspect, ny * TanHalfFov, 1f);
             Vector3 direction = transform.rotation * local;
-            return new Ray(transform.position + direction * nearClipPlane, direction);
+            return new Ray(transform.position + direction * 0.3f, direction); // from the near clip plane
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)

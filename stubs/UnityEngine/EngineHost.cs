@@ -45,11 +45,10 @@ namespace UnityEngine
         internal static string s_PendingLevel;
         private static GameObject s_LastHit, s_MouseDown;
         private static int s_Frame;
-        private static TextWriter s_Output;
 
         public static string ResourcesFolder { get; set; }
         public static bool QuitRequested { get; internal set; }
-        public static TextWriter Output { get { return s_Output ?? Console.Out; } set { s_Output = value; } }
+        public static TextWriter Output { get { return Console.Out; } }
         public static IList<Control> Controls { get; private set; } = new List<Control>();
         public static IEnumerable<GameObject> SceneObjects { get { return Objects.ToArray(); } }
 

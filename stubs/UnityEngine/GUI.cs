@@ -24,8 +24,6 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text = string.Empty;
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
     }
 
     public static class GUI

@@ -133,8 +133,6 @@ namespace UnityEngine
     public class WWW : YieldInstruction
     {
         private readonly Texture2D m_Texture;
-        public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string url)
         {
@@ -146,9 +144,9 @@ namespace UnityEngine
                 byte[] data = File.ReadAllBytes(path);
                 ImageSize(data, ref width, ref height);
             }
-            catch (IOException e)
+            catch (IOException)
             {
-                error = e.Message;
+                // as in Unity, what cannot be read gives an 8x8 texture
             }
             m_Texture = new Texture2D(width, height) { name = Path.GetFileNameWithoutExtension(path) };
         }
