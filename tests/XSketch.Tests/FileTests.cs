@@ -61,6 +61,19 @@ namespace XSketch.Tests
         }
 
         [Fact]
+        public void TheFloorOfASketchInUsUnitsComesBack()
+        {
+            using (Session session = new Session())
+            {
+                string output = session.Run(new[] { "click US", "mouse 104.7 174", "down", "up" }, Session.StartBuilding,
+                    new[] { "objects", "click Menu...", "click File", "click Save X-Sketch", "type us", "click Save", "frames 2" },
+                    new[] { "click Menu...", "click Restart", "wait 1.5" }, Session.StartBuilding,
+                    new[] { "click Menu...", "click File", "click Open X-Sketch", "click us", "click Load", "frames 2", "objects" });
+                Assert.Equal(2, Session.Objects(output, "Scene").Count(l => l.Contains("scale (50, 0.1, 80)")));
+            }
+        }
+
+        [Fact]
         public void CancelChangesNothingAndSaveWithoutANameDoesNothing()
         {
             using (Session session = new Session())

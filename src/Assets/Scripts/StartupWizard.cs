@@ -376,11 +376,13 @@ public class StartupWizard : MonoBehaviour
 	public static void setLengthSliderValue(float lengthSliderValue)
 	{
 		StartupWizard.lengthSliderValue = lengthSliderValue;
+		StartupWizard.lengthSliderValueUS = lengthSliderValue * 40;
 	}
 
 	public static void setWidthSliderValue(float widthSliderValue)
 	{
 		StartupWizard.widthSliderValue = widthSliderValue;
+		StartupWizard.widthSliderValueUS = widthSliderValue * 40;
 	}
 	
 	public static float getMaxLengthSliderValue()
@@ -399,5 +401,6 @@ public class StartupWizard : MonoBehaviour
 	public static void setMaxLengthSliderValue(float maxLengthSliderValue)
 	{
 		StartupWizard.maxLengthSliderValue = maxLengthSliderValue;
+		StartupWizard.maxLengthSliderValueUS = maxLengthSliderValue / 2.5f;
 	}
 }
