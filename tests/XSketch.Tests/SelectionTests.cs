@@ -18,7 +18,7 @@ namespace XSketch.Tests
                 string output = session.Run(Session.StartBuilding, Session.Draw(0.5f, 0.5f, 20.5f, 0.5f, 20f), ClickBanner, new[] { "objects" },
                     ClickBanner, new[] { "mouse 1200 900", "frames 2", "objects" },
                     ClickBanner, new[] { "key Escape", "mouse 1200 900", "frames 2", "objects" },
-                    ClickBanner, new[] { "key Delete", "frames 2", "screen", "objects" });
+                    ClickBanner, RightClickTop, RightClickTop, new[] { "key Delete", "frames 2", "screen", "objects" });
                 string[] banners = Session.Objects(output, "Canvas").Where(l => l.Contains("(10.5, 10.2, 0.05)")).ToArray();
                 Assert.Contains("color (1, 0.5, 0, 1)", banners[0]);
                 Assert.Contains("color (0.9, 0.9, 0.8, 1)", banners[1]);
@@ -36,11 +36,15 @@ namespace XSketch.Tests
                 string output = session.Run(Session.StartBuilding, Session.Draw(0.5f, 0.5f, 20.5f, 0.5f, 20f),
                     new[] { "key Delete", "screen" },
                     new[] { "point 6 19.7 0.5", "down", "up", "point 20.5 35 0.5", "frames 3", "down", "up", "frames 3" },
-                    ClickBanner, new[] { "key Delete", "frames 2", "screen" });
+                    ClickBanner, new[] { "key Delete", "frames 2", "screen" },
+                    new[] { "point 10 27 0", "down", "up", "key Delete", "frames 2", "screen" }, ClickBanner, new[] { "key Delete", "frames 2", "screen" });
                 string[] lists = Session.Materials(output);
                 Assert.Contains("Banner A", lists[0]);
                 Assert.Contains("Banner A", lists[1]);
                 Assert.Contains("Banner C", lists[1]);
+                // once the module on top is deleted, the one below can go too
+                Assert.DoesNotContain("Banner C", lists[2]);
+                Assert.Equal("", lists[3]);
             }
         }
 

@@ -149,16 +149,15 @@ public class GlobalAbstraction {
 
 	public void setSelectedObject(string id) {
 		selectedObjectID = id;
-		selectedObject = getObjectFromModel(id);
 	}
 
 	// the X-Module now drawn under the selected ID; one just removed from the model is still returned
 	public XModule getSelectedObject() {
-		if (selectedObjectID == null) {
-			return null;
-		}
 		XModule current = getObjectFromModel(selectedObjectID);
-		return current != null ? current : selectedObject;
+		if (current != null) {
+			selectedObject = current;
+		}
+		return selectedObject != null && selectedObject.getID().Equals(selectedObjectID) ? selectedObject : null;
 	}
 
 	public bool hasSelectedObject() {
