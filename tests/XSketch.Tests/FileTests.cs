@@ -22,10 +22,12 @@ namespace XSketch.Tests
                     new[] { "click Menu..." }, AddCounter,
                     new[] { "click File", "click Save X-Sketch", "type booth", "click Save", "wait 7", "screen" },
                     new[] { "click Menu...", "click Clear", "frames 2", "click File", "click Open X-Sketch", "screen", "click booth", "click Load", "frames 3", "screen", "objects" },
-                    new[] { "point 10 10 0", "down", "up", "key Delete", "frames 2", "screen" });
+                    new[] { "point 10 10 0", "down", "up", "key Delete", "frames 2", "screen" },
+                    new[] { "click Menu...", "click File", "click Save X-Sketch", "type again", "click Save", "frames 2" });
                 string xml = Path.Combine(session.Data, "XSketchData", "XML");
                 Assert.True(File.Exists(Path.Combine(xml, "Pictures", "logo.png")));
                 Assert.Contains("<child>", File.ReadAllText(Path.Combine(xml, "booth.xml")));
+                Assert.Contains("<child>", File.ReadAllText(Path.Combine(xml, "again.xml")));
                 Assert.Contains("label     [415,1016 350x30] \"Your sketch: '" + xml + "/booth' was saved\"", output);
                 Assert.Contains("toggle    [410,342 460x22] \"booth\"", output);
                 string[] lists = Session.Materials(output);

@@ -205,7 +205,7 @@ public class FileIO : MonoBehaviour {
     }
 
     private void copyFile(string sourceFileNamePath, string destinationPath) {
-        if (sourceFileNamePath == null) return;
+        if (string.IsNullOrEmpty(sourceFileNamePath)) return;
         string fileName = Path.GetFileName(sourceFileNamePath);
         string fullPath = destinationPath + Path.AltDirectorySeparatorChar + fileName;
         if (!File.Exists(fullPath)) {
