@@ -7,7 +7,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Backspace, Return, Escape, Delete, Period, Minus, KeypadPlus, KeypadMinus, B }
+    public enum KeyCode { Backspace, Escape, Delete, Period, Minus, KeypadPlus, KeypadMinus, B }
 
     public static class Input
     {
