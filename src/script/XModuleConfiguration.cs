@@ -50,6 +50,7 @@ public class XModuleConfiguration
         else
         {
             this.ID = ID;
+            IDGenerator = Math.Max(IDGenerator, int.Parse(ID) + 1);
         }
         this.xmoParentID = xmoParentID;
         hasBottom = true;

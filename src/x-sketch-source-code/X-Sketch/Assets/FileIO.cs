@@ -226,7 +226,7 @@ public class FileIO : MonoBehaviour {
         reader.XmlResolver = null;
 
         ArrayList configurations = new ArrayList();
-        string xmoParentID = null;
+        string xmoParentID = null, id = null;
         bool hasBottomElement = true;
         bool hasCanvasElement = true;
         Vector3 startingPoint = Vector3.zero, widthPoint = Vector3.zero, heightPoint = Vector3.zero;
@@ -273,6 +273,8 @@ public class FileIO : MonoBehaviour {
                         StartupWizard.metric = bool.Parse(reader.ReadString());
                     } else if (reader.Name.Equals(MEASUREMENT_UNIT_US)) {
                         StartupWizard.us = bool.Parse(reader.ReadString());
+                    } else if (reader.Name.Equals("ID")) {
+                        id = reader.ReadString().Trim();
                     } else if (reader.Name.Equals("xmoParentID")) {
                         xmoParentID = reader.ReadString().Trim();
                     } else if (reader.Name.Equals("hasBottomElement")) {
@@ -378,7 +380,7 @@ public class FileIO : MonoBehaviour {
                             StartCoroutine(fetch(path, backCanvasImagePath));
                         }
 
-                        XModuleConfiguration config = new XModuleConfiguration(coor, xmoParentID, frontCanvasImagePath, backCanvasImagePath);
+                        XModuleConfiguration config = new XModuleConfiguration(coor, id, xmoParentID, frontCanvasImagePath, backCanvasImagePath);
                         config.setHasBottomElement(hasBottomElement);
                         config.setHasCanvasElement(hasCanvasElement);
                         config.setTopChildren(topChildren);
@@ -405,6 +407,7 @@ public class FileIO : MonoBehaviour {
                         configurations.Add(config);
 
                         xmoParentID = null;
+                        id = null;
                         hasBottomElement = true;
                         startingPoint = Vector3.zero;
                         widthPoint = Vector3.zero;
