@@ -34,7 +34,7 @@ namespace XSketch.Tests
             using (Session session = new Session())
             {
                 string output = session.Run(Session.StartBuilding,
-                    new[] { "click Menu...", "click Render", "mouse 435 10", "wait 0.5", "screen", "click Add Accessory", "wait 1" });
+                    new[] { "click Menu...", "click Render", "mouse 435 10", "wait 0.5", "screen", "click Add Accessory", "wait 1", "screen" });
                 Assert.Contains("button    [390,20 180x20] \"Render\"", output);
                 Assert.Contains("OpenURL: file:///" + Path.Combine(session.Data, "PersistentData") + "/ListOfMaterials_.txt", output);
                 Assert.DoesNotContain("Load Accessories", output);

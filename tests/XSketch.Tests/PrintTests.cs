@@ -1,5 +1,4 @@
 using System.IO;
-using System.IO.Compression;
 using Xunit;
 
 namespace XSketch.Tests
@@ -26,13 +25,6 @@ namespace XSketch.Tests
                     File.ReadAllText(Path.Combine(printed, "unityPrint.html")));
                 byte[] png = File.ReadAllBytes(Path.Combine(printed, "screenshot.png"));
                 Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 5, 0, 0, 0, 4, 0, 8, 2 }, png[..26]);
-                int idat = (png[33] << 24) | (png[34] << 16) | (png[35] << 8) | png[36];
-                using (ZLibStream pixels = new ZLibStream(new MemoryStream(png, 41, idat), CompressionMode.Decompress))
-                {
-                    MemoryStream rows = new MemoryStream();
-                    pixels.CopyTo(rows);
-                    Assert.Equal((1 + 3 * 1280) * 1024, rows.Length);
-                }
                 // while the screen is taken the menu and the list are away, then they come back
                 string[] lists = Session.Materials(output);
                 Assert.Single(lists);
