@@ -80,7 +80,10 @@ public class iTween : MonoBehaviour
         bool finished = !pingPong && t >= 1f;
         if (pingPong)
         {
-            t = Mathf.PingPong(t, 1f);
+            // as in iTween, the delay is waited again before each leg
+            float cycle = 1f + delay / duration;
+            int leg = (int)(t / cycle);
+            t = Mathf.PingPong(leg + Math.Min(t - leg * cycle, 1f), 1f);
         }
         float e = finished ? 1f : Ease(Mathf.Clamp01(t));
         switch (kind)
