@@ -119,8 +119,6 @@ public class iTween : MonoBehaviour
     {
         switch (easeType)
         {
-            case "linear":
-                return t;
             case "easeInOutExpo":
                 if (t <= 0f || t >= 1f) return t;
                 return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;

@@ -14,18 +14,16 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
         public Vector2 mainTextureScale = new Vector2(1f, 1f);
         public Vector2 mainTextureOffset = Vector2.zero;
 
         internal Material() { }
-        public Material(Shader shader) { this.shader = shader; name = shader == null ? string.Empty : shader.name; }
+        public Material(Shader shader) { name = shader == null ? string.Empty : shader.name; }
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             color = source.color;
             mainTexture = source.mainTexture;
             mainTextureScale = source.mainTextureScale;
@@ -73,11 +71,9 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         private Vector3[] positions = new Vector3[0];
-        internal Color startColor, endColor;
-        internal float startWidth, endWidth;
 
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetColors(Color start, Color end) { }
+        public void SetWidth(float start, float end) { }
         public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
         public int positionCount { get { return positions.Length; } }
@@ -87,7 +83,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         private bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool enabled { get { return m_Enabled; } }
         public Bounds bounds { get { return transform.WorldBounds(); } }
     }
 

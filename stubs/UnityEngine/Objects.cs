@@ -171,7 +171,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         private bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool enabled { get { return m_Enabled; } }
     }
 
     public class YieldInstruction { }
