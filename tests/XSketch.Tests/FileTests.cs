@@ -42,7 +42,7 @@ namespace XSketch.Tests
             }
         }
 
-        // issue 19: an opened stack keeps its saved IDs, and a module drawn after Open takes none of them
+        // issue 19: the module drawn before Open moves the ID counter on; the one drawn after must take no saved ID
         [Fact]
         public void AnOpenedStackIsDeletedTopThenBottomBesideAModuleDrawnAfterOpen()
         {
@@ -50,11 +50,10 @@ namespace XSketch.Tests
             {
                 session.Run(Session.StartBuilding, Session.Draw(0.5f, 0.5f, 20.5f, 0.5f, 20f), OnTop,
                     new[] { "click Menu...", "click File", "click Save X-Sketch", "type ids", "click Save", "frames 2" });
-                string[] front = Session.Draw(-20.5f, -19.5f, -0.5f, -19.5f, 20f);
+                string[] front = Session.Draw(-20.5f, -19.5f, -0.5f, -19.5f, 20f), delete = { "down", "up", "key Delete", "frames 2" };
                 string output = session.Run(Session.StartBuilding, front,
                     new[] { "click Menu...", "click File", "click Open X-Sketch", "click ids", "click Load", "frames 3", "down", "up" }, front,
-                    new[] { "point 10 27 0", "down", "up", "key Delete", "frames 2", "point 10 10 0", "down", "up", "key Delete", "frames 2" },
-                    new[] { "point -10.5 10 -20", "down", "up", "key Delete", "frames 2", "screen" });
+                    new[] { "point 10 27 0" }, delete, new[] { "point 10 10 0" }, delete, new[] { "point -10.5 10 -20" }, delete, new[] { "screen" });
                 Assert.Equal("", Session.Materials(output).Last());
             }
         }
