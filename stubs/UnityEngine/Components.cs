@@ -82,8 +82,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        private bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } }
+        public bool enabled { get { return true; } }
         public Bounds bounds { get { return transform.WorldBounds(); } }
     }
 

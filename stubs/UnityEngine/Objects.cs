@@ -170,8 +170,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } }
+        public bool enabled { get { return true; } }
     }
 
     public class YieldInstruction { }
