@@ -82,7 +82,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled { get { return true; } }
         public Bounds bounds { get { return transform.WorldBounds(); } }
     }
 
@@ -106,7 +105,7 @@ namespace UnityEngine
                 foreach (GameObject go in EngineHost.Objects)
                     if (go.activeInHierarchy)
                         foreach (Component c in go.components)
-                            if (c is Camera && ((Camera)c).enabled && !c.m_Destroyed) cameras.Add((Camera)c);
+                            if (c is Camera && !c.m_Destroyed) cameras.Add((Camera)c);
                 return cameras.ToArray();
             }
         }
@@ -142,7 +141,7 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                 {
                     Collider collider = c as Collider;
-                    if (collider == null || !collider.enabled || collider.m_Destroyed) continue;
+                    if (collider == null || collider.m_Destroyed) continue;
                     float distance = collider.bounds.IntersectRayDistance(ray);
                     if (distance >= 0f)
                         hits.Add(new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) });

@@ -186,7 +186,7 @@ namespace UnityEngine
             build();
         }
 
-        // enabled, started behaviours of active objects, in the order they were made
+        // started behaviours of active objects, in the order they were made
         private static List<MonoBehaviour> Running()
         {
             List<MonoBehaviour> running = new List<MonoBehaviour>();
@@ -195,7 +195,7 @@ namespace UnityEngine
                     foreach (Component c in go.components)
                     {
                         MonoBehaviour b = c as MonoBehaviour;
-                        if (b != null && b.m_Started && b.enabled) running.Add(b);
+                        if (b != null && b.m_Started) running.Add(b);
                     }
             return running;
         }
@@ -205,7 +205,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in s_PendingStart.ToArray())
             {
                 if (b.m_Destroyed) { s_PendingStart.Remove(b); continue; }
-                if (!b.enabled || !b.gameObject.activeInHierarchy) continue;
+                if (!b.gameObject.activeInHierarchy) continue;
                 s_PendingStart.Remove(b);
                 b.m_Started = true;
                 Call(b, "Start");
@@ -359,7 +359,7 @@ namespace UnityEngine
             s_Invokes.RemoveAll(i => i.Owner.m_Destroyed);
             foreach (Invoke i in s_Invokes.ToArray())
             {
-                if (Time.time < i.Next || !i.Owner.enabled || !i.Owner.gameObject.activeInHierarchy) continue;
+                if (Time.time < i.Next || !i.Owner.gameObject.activeInHierarchy) continue;
                 i.Next += i.Rate;
                 Call(i.Owner, i.Method);
             }

@@ -170,7 +170,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get { return true; } }
     }
 
     public class YieldInstruction { }
