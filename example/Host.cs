@@ -13,8 +13,6 @@ public static class Host
 
     public static void Start(string repository, string dataPath)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Screen.width = ScreenWidth;
         Screen.height = ScreenHeight;
         Application.dataPath = Path.GetFullPath(dataPath);

@@ -169,6 +169,7 @@ public class ColumnUtil {
 					}	
 				}
 
+				if(myXmosule == null) continue; // no visible coordinate to build the column from
 				Module[] cModules = (Module[]) columnModules.ToArray(typeof (Module));
 				Connector[] cConnectors = (Connector[]) columnConnectors.ToArray(typeof (Connector));
 				if(myXmosule.getColumnSegment1() == null) {

@@ -13,9 +13,10 @@ namespace XSketch.Tests
         {
             using (Session session = new Session())
             {
+                // the right drag ends beside the counter: it still rises only in the plane through it that faces the camera
                 string output = session.Run(Session.StartBuilding, AddCounter, new[] { "wait 0.3", "screen", "objects" },
                     new[] { "point 0 1 -30", "down", "wait 0.3", "point 0 0 -30", "frames 1", "point 5 0 -26", "frames 2", "up", "frames 2", "objects" },
-                    new[] { "point 5 1 -26", "down 1", "wait 0.3", "point 5 4 -26", "frames 3", "screen", "up 1", "frames 2" },
+                    new[] { "point 5 1 -26", "down 1", "wait 0.3", "point 6 4 -26", "frames 3", "screen", "up 1", "frames 2" },
                     new[] { "point 5 4 -26", "down 1", "up 1", "wait 1", "objects" },
                     new[] { "point 0 0 10", "down", "up", "wait 0.5", "objects" },
                     new[] { "point 5 4 -26", "down", "up", "wait 0.5", "key Delete", "frames 2", "screen", "objects" });

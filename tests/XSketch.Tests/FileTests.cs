@@ -61,7 +61,8 @@ namespace XSketch.Tests
         [Fact]
         public void ATemplateOpensAndRedrawsTheSketchWithItsPictures()
         {
-            using (Session session = new Session())
+            // where the decimal separator is a comma too (issue 24)
+            using (Session session = new Session { Locale = "de_DE.UTF-8" })
             {
                 string templates = Path.Combine(session.Data, "XSketchData", "Templates");
                 Directory.CreateDirectory(Path.Combine(templates, "Pictures"));

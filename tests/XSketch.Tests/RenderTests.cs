@@ -25,6 +25,9 @@ namespace XSketch.Tests
                 Assert.Equal(2, Session.Objects(rendered, "Crosswire_90 cm(Clone)").Length);
                 Assert.Equal(2, Session.Objects(rendered, "Crosswire_80 cm(Clone)").Length);
                 Assert.Equal(4, Session.Objects(rendered, "Crosswire_connector(Clone)").Length);
+                // the connector models sit on the beam's and the pillar's axis, offset along them
+                Assert.Contains("Crosswire_connector(Clone) (11, 0.7, 0.4) rotation (0, 0, 270)", rendered);
+                Assert.Contains("Crosswire_connector(Clone) (20.4, 11.1, 0.4) rotation (0, 0, 0)", rendered);
                 Assert.Empty(Session.Objects(rendered, "Bottom"));
                 Assert.Empty(Session.Objects(rendered, "3DText(Clone)"));
 

@@ -12,6 +12,7 @@ namespace XSketch.Tests
     {
         public static readonly string Repository = FindRepository();
         public readonly string Data = Path.Combine(Path.GetTempPath(), "xsketch-" + Guid.NewGuid().ToString("N"));
+        public string Locale = "C.UTF-8"; // the machine's locale (LC_ALL) that the program runs in
 
         public Session()
         {
@@ -52,6 +53,7 @@ namespace XSketch.Tests
             {
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                Environment = { ["LC_ALL"] = Locale },
             };
             using (Process process = Process.Start(start))
             {

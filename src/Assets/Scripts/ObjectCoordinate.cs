@@ -23,12 +23,12 @@ public class ObjectCoordinate {
 	}
 
 	public void clearModel() {
-		clearVector(startingPoint);
-		clearVector(widthPoint);
-		clearVector(heightPoint);
+		clearVector(ref startingPoint);
+		clearVector(ref widthPoint);
+		clearVector(ref heightPoint);
 	}
 
-	private void clearVector(Vector3 vector3) {
+	private void clearVector(ref Vector3 vector3) {
 		vector3.x = clearValue;
 		vector3.y = clearValue;
 		vector3.z = clearValue;
@@ -178,7 +178,7 @@ public class ObjectCoordinate {
 	 */
 	public static ObjectCoordinate translate(Vector3 startingPoint, Vector3 widthPoint, Vector3 heightPoint, Vector3 newStartingPosition) {
 		Vector3 widthPointTranslated = widthPoint - startingPoint + newStartingPosition;
-		Vector3 heightPointTranslated = new Vector3 (widthPoint.x, heightPoint.y, widthPoint.z);
+		Vector3 heightPointTranslated = new Vector3 (widthPointTranslated.x, heightPoint.y, widthPointTranslated.z);
 		
 		return new ObjectCoordinate (newStartingPosition, widthPointTranslated, heightPointTranslated);
 	}

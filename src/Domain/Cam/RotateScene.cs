@@ -33,7 +33,7 @@ public class RotateScene : MonoBehaviour
             transform.GetComponent<Renderer>().material = Configuration.grid20x20Material;
             mainTextureScale = new Vector2(StartupWizard.getWidthSliderValue(), StartupWizard.getLengthSliderValue());
              
-        } else {
+        } else if (StartupWizard.toggle25x25 && !transform.GetComponent<Renderer>().material.name.Equals(Configuration.grid25x25Material.name)) {
             transform.GetComponent<Renderer>().material = Configuration.grid25x25Material;
             mainTextureScale = new Vector2(StartupWizard.getWidthSliderValue(), StartupWizard.getLengthSliderValue());
         }

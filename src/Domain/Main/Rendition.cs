@@ -275,10 +275,10 @@ public class Rendition
             Vector3 new_position;
             if (StartupWizard.toggle10x10) {
                 if (horizontal) {
-                    new_position = new Vector3(position.x - 0.100f, position.y, position.z);
+                    new_position = new Vector3(position.x, position.y - 0.100f, position.z);
                 }
                 else {
-                    new_position = new Vector3(position.x, position.y - 0.100f, position.z);
+                    new_position = new Vector3(position.x - 0.100f, position.y, position.z);
                 }
             }
             else if (StartupWizard.toggle15x15) {

@@ -55,7 +55,7 @@ public class GraphicUtils
 		Quaternion rotation = Camera.allCameras[0].transform.rotation;
 		Vector3 eulerAngles = rotation.eulerAngles;
 		Quaternion qAngles = Quaternion.Euler(eulerAngles);
-		Vector3 newXDirection = qAngles*XDirection;
+		Vector3 newXDirection = origin + qAngles*(XDirection - origin);
 		Plane p;
 		p = new Plane();
 		p.Set3Points(origin, point, newXDirection);

@@ -284,19 +284,19 @@ public class FileIO : MonoBehaviour {
                     } else if (reader.Name.Equals("ObjectCoordinate")) {
                         // Do nothing, just catching it so other else doesn't get called.
                     } else if (reader.Name.Equals("StartingPoint")) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         startingPoint = new Vector3(x, y, z);
                     } else if (reader.Name.Equals("WidthPoint")) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         widthPoint = new Vector3(x, y, z);
                     } else if (reader.Name.Equals("HeightPoint")) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         heightPoint = new Vector3(x, y, z);
                     } else if (reader.Name.Equals(CANVAS_FRONT)) {
                         frontCanvasImagePath = reader.ReadString();
@@ -309,44 +309,44 @@ public class FileIO : MonoBehaviour {
                     } else if (reader.Name.Equals("AccessoryFilename")) {
                         accessoryFilename = reader.ReadString();
                     } else if (reader.Name.Equals("AccessoryPosition")) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         accessoryPosition = new Vector3(x, y, z);
                     } else if (reader.Name.Equals("AccessoryRotation")) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         accessoryRotation = new Vector3(x, y, z);
                     } else if (reader.Name.Equals(BOTTOM_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         bottomConnectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals(TOP_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         topConnectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals(RIGHT_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         rightConnectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals(LEFT_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         leftConnectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals(COLUMN1_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         column1Connectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals(COLUMN2_SEGMENT_CONNECTORS)) {
-                        float x = float.Parse(reader.GetAttribute(0));
-                        float y = float.Parse(reader.GetAttribute(1));
-                        float z = float.Parse(reader.GetAttribute(2));
+                        float x = XmlConvert.ToSingle(reader.GetAttribute(0));
+                        float y = XmlConvert.ToSingle(reader.GetAttribute(1));
+                        float z = XmlConvert.ToSingle(reader.GetAttribute(2));
                         column2Connectors.Add(new Vector3(x, y, z));
                     } else if (reader.Name.Equals("Children")) {
                         // Do nothing.

@@ -17,9 +17,9 @@ public class XMLUtils {
     }
 
     public static Vector3 loadVector3(XmlNode node) {
-        float x = float.Parse(node.Attributes.GetNamedItem("x").InnerText);
-        float y = float.Parse(node.Attributes.GetNamedItem("y").InnerText);
-        float z = float.Parse(node.Attributes.GetNamedItem("z").InnerText);
+        float x = XmlConvert.ToSingle(node.Attributes.GetNamedItem("x").InnerText);
+        float y = XmlConvert.ToSingle(node.Attributes.GetNamedItem("y").InnerText);
+        float z = XmlConvert.ToSingle(node.Attributes.GetNamedItem("z").InnerText);
         return new Vector3(x, y, z);
     }
 
