@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 10: accessories: add, move, raise, rotate, select and delete
+    // accessories: add, move, raise, rotate, select and delete
     public class AccessoryTests
     {
         private static readonly string[] AddCounter = { "click Menu...", "click File", "click Add Accessory", "click Counter", "click Load", "frames 2" };

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 11: the camera: turn, pan, zoom, and back to the start
+    // the camera: turn, pan, zoom, and back to the start
     public class CameraTests
     {
         private static string[] Cameras(string output) { return output.Split('\n').Where(l => l.StartsWith("camera ")).ToArray(); }

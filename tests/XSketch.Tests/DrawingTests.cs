@@ -4,7 +4,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 7: draw an X-module with three clicks, and build one on top
+    // draw an X-module with three clicks, and build one on top
     public class DrawingTests
     {
         private static string[] Click(float x, float z) { return new[] { $"point {x} 0 {z}", "down", "up" }; }

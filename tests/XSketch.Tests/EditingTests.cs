@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 8: edit a module by dragging its parts
+    // edit a module by dragging its parts
     public class EditingTests
     {
         private static string[] Drag(string from, string to, string hold = "0.3")

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 13: save a sketch, open it again, and open a template
+    // save a sketch, open it again, and open a template
     public class FileTests
     {
         private static readonly string[] OnTop = { "point 6 19.7 0.5", "down", "up", "point 20.5 35 0.5", "frames 3", "down", "up", "frames 3" };
@@ -42,7 +42,7 @@ namespace XSketch.Tests
             }
         }
 
-        // issue 19: the module drawn before Open moves the ID counter on; the one drawn after must take no saved ID
+        // the module drawn before Open moves the ID counter on; the one drawn after must take no saved ID
         [Fact]
         public void AnOpenedStackIsDeletedTopThenBottomBesideAModuleDrawnAfterOpen()
         {
@@ -61,7 +61,7 @@ namespace XSketch.Tests
         [Fact]
         public void ATemplateOpensAndRedrawsTheSketchWithItsPictures()
         {
-            // where the decimal separator is a comma too (issue 24)
+            // where the decimal separator is a comma too
             using (Session session = new Session { Locale = "de_DE.UTF-8" })
             {
                 string templates = Path.Combine(session.Data, "XSketchData", "Templates");

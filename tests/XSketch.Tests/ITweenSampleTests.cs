@@ -2,7 +2,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 16: the iTween sample scripts
+    // the iTween sample scripts
     public class ITweenSampleTests
     {
         [Fact]

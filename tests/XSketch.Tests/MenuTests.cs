@@ -4,7 +4,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 15: the Menu2D drop-down bar
+    // the Menu2D drop-down bar
     public class MenuTests
     {
         private static readonly string[] HoverFile = { "mouse 345 10", "wait 0.5" };

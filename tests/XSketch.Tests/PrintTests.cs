@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 12: the list of materials, and printing it and the screen
+    // the list of materials, and printing it and the screen
     public class PrintTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 14: render view and back, clear, restart and exit
+    // render view and back, clear, restart and exit
     public class RenderTests
     {
         [Fact]

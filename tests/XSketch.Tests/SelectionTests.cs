@@ -4,7 +4,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 9: select and delete modules, toggle banners and bottoms, put a picture on a banner
+    // select and delete modules, toggle banners and bottoms, put a picture on a banner
     public class SelectionTests
     {
         private static readonly string[] ClickBanner = { "point 10 10 0", "down", "up", "frames 2" };

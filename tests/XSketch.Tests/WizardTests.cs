@@ -3,7 +3,7 @@ using Xunit;
 
 namespace XSketch.Tests
 {
-    // issue 6: the start-up wizard configures the sketch and starts building
+    // the start-up wizard configures the sketch and starts building
     public class WizardTests
     {
         [Fact]
