@@ -25,7 +25,7 @@ public class AccessoryNavigationScript : MonoBehaviour {
 		leftMouseClick = new Mouse(Configuration.LEFT_MOUSE_BUTTON, 0.2f);
 		rightMouse = new Mouse(Configuration.RIGHT_MOUSE_BUTTON, 0.2f);
 		rightMouseClick = new Mouse(Configuration.RIGHT_MOUSE_BUTTON, 0.2f);
-		defaultColor = (((transform) as Transform).gameObject.GetComponent<Renderer>() as Renderer).material.color;
+		defaultColor = transform.gameObject.GetComponent<Renderer>().material.color;
 	}
 	
 	private void Update() {
@@ -34,9 +34,9 @@ public class AccessoryNavigationScript : MonoBehaviour {
 		}
 
         if (Input.GetKeyDown(KeyCode.Delete) || Input.GetKeyDown(KeyCode.Backspace)) {
-			if (GlobalAbstraction.instance.hasSelectedAccessory() && GlobalAbstraction.instance.isAccessorySelected(((transform as Transform).gameObject as GameObject).name)) {
+			if (GlobalAbstraction.instance.hasSelectedAccessory() && GlobalAbstraction.instance.isAccessorySelected(transform.gameObject.name)) {
 				GlobalAbstraction.instance.removeSelectedAccessory();
-			    UnityEngine.Object.Destroy((transform as Transform).gameObject);
+			    UnityEngine.Object.Destroy(transform.gameObject);
                 ListOfMaterials.updateGUIContent();
 			}
 		}
@@ -158,14 +158,14 @@ public class AccessoryNavigationScript : MonoBehaviour {
 	}
 
 	public void rotate() {
-		iTween.RotateAdd(((transform as Transform).gameObject as GameObject), new Vector3(0, 90, 0), 0.5f);
+		iTween.RotateAdd(transform.gameObject, new Vector3(0, 90, 0), 0.5f);
 	}
 	
 	public void selectAccessory(bool unselect) {	
 		if(!GlobalAbstraction.instance.hasSelectedAccessory() ) {		
-			GlobalAbstraction.instance.setSelectedAccessory(((transform as Transform).gameObject as GameObject).name);
+			GlobalAbstraction.instance.setSelectedAccessory(transform.gameObject.name);
 			setSelectionColorOnAccessory();
-		} else if(GlobalAbstraction.instance.isAccessorySelected(((transform as Transform).gameObject as GameObject).name)){
+		} else if(GlobalAbstraction.instance.isAccessorySelected(transform.gameObject.name)){
 			if(unselect) {
 				setDefaultColorOnAccessory();
 				GlobalAbstraction.instance.unselectAccessory();
@@ -173,18 +173,18 @@ public class AccessoryNavigationScript : MonoBehaviour {
 				// do nothing
 			}
 		} else {
-			(GlobalAbstraction.instance.getSelectedAccessoryAsGameObject() as GameObject).SendMessage("setDefaultColorOnAccessory");
-			GlobalAbstraction.instance.setSelectedAccessory(((transform as Transform).gameObject as GameObject).name);
+			GlobalAbstraction.instance.getSelectedAccessoryAsGameObject().SendMessage("setDefaultColorOnAccessory");
+			GlobalAbstraction.instance.setSelectedAccessory(transform.gameObject.name);
 			setSelectionColorOnAccessory();
 		}
 	}
 	
 	public void setDefaultColorOnAccessory() {
-		iTween.ColorTo(((transform as Transform).gameObject as GameObject), defaultColor, 0.2f);
+		iTween.ColorTo(transform.gameObject, defaultColor, 0.2f);
 	}
 	
 	public void setSelectionColorOnAccessory() {
-		iTween.ColorTo(((transform as Transform).gameObject as GameObject), Configuration.SELECTION_COLOR, 0.2f);
+		iTween.ColorTo(transform.gameObject, Configuration.SELECTION_COLOR, 0.2f);
 	}
 
     private void OnGUI()

@@ -783,7 +783,7 @@ public class CreateXModuleInstance : MonoBehaviour
 		{
 			moveCameraBackToZero();
 			GameObject accesoryModel = (GameObject)Resources.Load("Accessories/" + filename);
-			GameObject newAccessory = Instantiate(accesoryModel) as GameObject;
+			GameObject newAccessory = Instantiate(accesoryModel);
 			newAccessory.name = filename + "|" + GlobalAbstraction.accessoriesCounter++;
 			newAccessory.AddComponent<BoxCollider>();
 			newAccessory.AddComponent<AccessoryNavigationScript>();

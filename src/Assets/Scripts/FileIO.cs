@@ -424,7 +424,7 @@ public class FileIO : MonoBehaviour {
                     } else if (reader.Name.Equals("Accessory")) {
                         // Load the saved accessory 
                         GameObject objPrefab = (GameObject)Resources.Load("Accessories/" + accessoryFilename);
-                        GameObject accessory = (GameObject)Instantiate(objPrefab);
+                        GameObject accessory = Instantiate(objPrefab);
                         
                         accessory.name = accessoryFilename + "|" + (GlobalAbstraction.accessoriesCounter++).ToString();
                         accessory.AddComponent<BoxCollider>();

@@ -253,7 +253,7 @@ public class Rendition
             if (!connector.isVisible()) {
                 continue;
             }
-            GameObject renderedObject = (GameObject)Object.Instantiate(Configuration.crosswire_connector);
+            GameObject renderedObject = Object.Instantiate(Configuration.crosswire_connector);
 
             if (StartupWizard.toggle10x10) {
                 renderedObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);

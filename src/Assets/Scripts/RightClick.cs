@@ -83,16 +83,16 @@ public class RightClick : MonoBehaviour {
     protected void OpenFile(string pathToFile)
     {	
 		if(GlobalAbstraction.instance.hasImage(pathToFile)) {
-			((selectedTransform) as Transform).GetComponent<Renderer>().material.mainTexture = GlobalAbstraction.instance.getImage(pathToFile);
-			((selectedTransform) as Transform).GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
+			selectedTransform.GetComponent<Renderer>().material.mainTexture = GlobalAbstraction.instance.getImage(pathToFile);
+			selectedTransform.GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
 		} else {
 			StartCoroutine(fetch(pathToFile));
 		}
 
-		XModule xmodule = GlobalAbstraction.instance.getObjectFromModel(((selectedTransform).parent as Transform).name);
-		if(((xmodule.getCanvasFront().getElement()).transform as Transform).Equals(selectedTransform)) {
+		XModule xmodule = GlobalAbstraction.instance.getObjectFromModel(selectedTransform.parent.name);
+		if(xmodule.getCanvasFront().getElement().transform.Equals(selectedTransform)) {
 			xmodule.getConfiguration().setFrontCanvasImagePath(pathToFile);
-		} else if (((xmodule.getCanvasBack().getElement()).transform as Transform).Equals(selectedTransform)) {
+		} else if (xmodule.getCanvasBack().getElement().transform.Equals(selectedTransform)) {
 			xmodule.getConfiguration().setBackCanvasImagePath(pathToFile);
 		}
 
@@ -104,23 +104,23 @@ public class RightClick : MonoBehaviour {
 		WWW www = new WWW(FileIO.getFilePrefix() + pathToFile);
 		yield return www;
 		GlobalAbstraction.instance.addLoadedImage(www.texture, pathToFile);
-		((selectedTransform) as Transform).GetComponent<Renderer>().material.mainTexture = (www.texture as Texture);
-		((selectedTransform) as Transform).GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
+		selectedTransform.GetComponent<Renderer>().material.mainTexture = www.texture;
+		selectedTransform.GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
 	}
 	
 	protected void CancelFile()
 	{
 		// reset configuration for xmodule to null
-		XModule xmodule = GlobalAbstraction.instance.getObjectFromModel(((selectedTransform).parent as Transform).name);
-		if(((xmodule.getCanvasFront().getElement()).transform as Transform).Equals(selectedTransform)) {
+		XModule xmodule = GlobalAbstraction.instance.getObjectFromModel(selectedTransform.parent.name);
+		if(xmodule.getCanvasFront().getElement().transform.Equals(selectedTransform)) {
 			xmodule.getConfiguration().setFrontCanvasImagePath(null);
-		} else if (((xmodule.getCanvasBack().getElement()).transform as Transform).Equals(selectedTransform)) {
+		} else if (xmodule.getCanvasBack().getElement().transform.Equals(selectedTransform)) {
 			xmodule.getConfiguration().setBackCanvasImagePath(null);
 		}
 
 		// hide material
-		((selectedTransform) as Transform).GetComponent<Renderer>().material.mainTexture = null;
-		((selectedTransform) as Transform).GetComponent<Renderer>().material.color = Configuration.CANVAS_COLOR;
+		selectedTransform.GetComponent<Renderer>().material.mainTexture = null;
+		selectedTransform.GetComponent<Renderer>().material.color = Configuration.CANVAS_COLOR;
 
 		// END
 		Mouse.disable = false;

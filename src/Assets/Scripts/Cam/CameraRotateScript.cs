@@ -29,22 +29,22 @@ public class CameraRotateScript : MonoBehaviour {
 			ydir = Input.GetAxis("Mouse X");
 
 			// Rotate in Horizontal Axis based on X Mouse Axis
-			((Camera.allCameras[0]).transform as Transform).RotateAround(Vector3.zero, Vector3.up, ydir*rotationSpeed);
+			Camera.allCameras[0].transform.RotateAround(Vector3.zero, Vector3.up, ydir*rotationSpeed);
 
 			/////////////////////////
 			// VERTICAL MOVE
-			go.transform.localRotation = ((Camera.allCameras[0]).transform as Transform).localRotation;
-			go.transform.RotateAround(Vector3.zero, ((Camera.allCameras[0]).transform as Transform).right, -xdir*rotationSpeed);
+			go.transform.localRotation = Camera.allCameras[0].transform.localRotation;
+			go.transform.RotateAround(Vector3.zero, Camera.allCameras[0].transform.right, -xdir*rotationSpeed);
 
 			if(Mathf.RoundToInt(go.transform.localRotation.eulerAngles.z) == 0) {
 				if(go.transform.localRotation.eulerAngles.x > 5) {
 					if(go.transform.localRotation.eulerAngles.x < 100) {
-						((Camera.allCameras[0]).transform as Transform).RotateAround(Vector3.zero, ((Camera.allCameras[0]).transform as Transform).right, -xdir*rotationSpeed);
+						Camera.allCameras[0].transform.RotateAround(Vector3.zero, Camera.allCameras[0].transform.right, -xdir*rotationSpeed);
 					}
 				}
 			}
 
-			go.transform.RotateAround(Vector3.zero, ((Camera.allCameras[0]).transform as Transform).right, xdir*rotationSpeed);
+			go.transform.RotateAround(Vector3.zero, Camera.allCameras[0].transform.right, xdir*rotationSpeed);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class ColumnUtil {
 							
 							Vector3 positionOfModule = new Vector3(
 							                                        pos1.x,
-							                                        ceilPos.y + ((float) j)*yScale/10f + yScale/20f + Configuration.GRID_ALIGNMENT_CONSTANT.y,
+							                                        ceilPos.y + j*yScale/10f + yScale/20f + Configuration.GRID_ALIGNMENT_CONSTANT.y,
 							                                        pos1.z
                                                                     );
 							
@@ -126,7 +126,7 @@ public class ColumnUtil {
 							connectorInstance.transform.position =
 								new Vector3(
 					           		pos1.x,
-					            	ceilPos.y + ((float) (j+1))*yScale/10f + Configuration.GRID_ALIGNMENT_CONSTANT.y,
+					            	ceilPos.y + (j+1)*yScale/10f + Configuration.GRID_ALIGNMENT_CONSTANT.y,
 					            	pos1.z
 									);
 							connectorInstance.AddComponent<ConnectorScript>();
@@ -148,7 +148,7 @@ public class ColumnUtil {
 								ceilPos = ceilYCoordinateX25(pos1);
 							}
 	
-							float newY = ceilPos.y + ((float) numberOfFullSizeCubes)*Configuration.MAX_MODULE_SIZE/10f + remainingHeight/20f
+							float newY = ceilPos.y + numberOfFullSizeCubes*Configuration.MAX_MODULE_SIZE/10f + remainingHeight/20f
 										 + Configuration.GRID_ALIGNMENT_CONSTANT.y;
 
                             Vector3 positionOfModule = new Vector3(
