@@ -155,8 +155,7 @@ public class FileIO : MonoBehaviour {
             xmlWriter.WriteStartElement("Accessories");
             foreach (string key in categories) {
                 ArrayList accessoryGameObjects = accessories.GetValues(key);
-                foreach (object accessoryGameObject_ in accessoryGameObjects) {
-                    GameObject accessoryGameObject = (GameObject)accessoryGameObject_;
+                foreach (GameObject accessoryGameObject in accessoryGameObjects) {
                     xmlWriter.WriteStartElement("Accessory");
 
                     XMLUtils.writeElement(xmlWriter, "AccessoryFilename", accessoryGameObject.name.Split('|')[0]);

@@ -479,9 +479,8 @@ public class GraphicUtils
 		
 		float degreesRotated = rotateObjectXModule (oc, gameObject.transform);
 	   
-	    XModule mxo = new XModule (gameObject, lowerLeftCube, lowerRightCube, upperLeftCube, upperRightCube, bottomSegment, topSegment, 
+	    return new XModule (gameObject, lowerLeftCube, lowerRightCube, upperLeftCube, upperRightCube, bottomSegment, topSegment, 
 		                                                        leftSegment, rightSegment, backCanvas, frontCanvas, frontText, backText, degreesRotated, configuration);
-	   return mxo;
 	}
 	
 	private static GameObject createLabelOnBanner (string id, GameObject canvas, bool front) {
@@ -663,8 +662,7 @@ public class GraphicUtils
 			                                               xModuleObjectGameObject.transform,
 			                                               typeOfSegment);
 		}
-		Segment Segment = new Segment(listOfModules, connectors, null, typeOfSegment);
-		return Segment;
+		return new Segment(listOfModules, connectors, null, typeOfSegment);
 	}
 	
 	public static Connector createConnector(ObjectCoordinate objectCoordinate, GameObject xModuleObjectGameObject, 
@@ -1076,16 +1074,14 @@ public class GraphicUtils
 		float newHeigth = calculatePosInWorldCoord( objectCoordinate.getStartingPoint(), objectCoordinate.getWidthPoint (),
 		                                           Input.mousePosition).y;
 		Vector3 newPosition = new Vector3 (objectCoordinate.getWidthPoint().x, newHeigth, objectCoordinate.getWidthPoint().z);
-		Vector3 newPositionSnapped = snapY (newPosition);
-		return newPositionSnapped;
+		return snapY (newPosition);
 	}
 
 	public static Vector3 findSnappedYPosition (Vector3 oldPos, Vector3 newPos) {
 		float newHeigth = calculatePosInWorldCoordWithPlaneRotation( oldPos, newPos,
 			Input.mousePosition).y;
 		Vector3 newPosition = new Vector3 (newPos.x, newHeigth, newPos.z);
-		Vector3 newPositionSnapped = snapY (newPosition);
-		return newPositionSnapped;
+		return snapY (newPosition);
 	}
 	
 	public static Validation checkBoundsAndCollisionYDirection (Vector3 newPosition) {

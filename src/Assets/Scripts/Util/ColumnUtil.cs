@@ -130,8 +130,7 @@ public class ColumnUtil {
 					            	pos1.z
 									);
 							connectorInstance.AddComponent<ConnectorScript>();
-							Connector tmp = new Connector(connectorInstance, false);
-							columnConnectors.Add(tmp);
+							columnConnectors.Add(new Connector(connectorInstance, false));
 
 						}
 
@@ -284,11 +283,8 @@ public class ColumnUtil {
 			FloorCoordinate fc1 = (FloorCoordinate) x;
 			FloorCoordinate fc2 = (FloorCoordinate) y;
 
-			var vector1 = fc1.getCube().getElement().transform.position;
-			var vector2 = fc2.getCube().getElement().transform.position;
-
-			float f1 = vector1.y;
-			float f2 = vector2.y;
+			float f1 = fc1.getCube().getElement().transform.position.y;
+			float f2 = fc2.getCube().getElement().transform.position.y;
 
 			if(f1 < f2) {
 				return -1;
