@@ -6,7 +6,7 @@ public class ClickSequenceStateHolder {
 	}
 	
 	public void reset() {
-		this.stateSelected = 0;
+		this.stateSelected = DrawingState.NOTHING_SELECTED;
 	}
 	
 	public void click() {
@@ -15,10 +15,10 @@ public class ClickSequenceStateHolder {
 		// 2 becomes 3
 		// 3 becomes 1
 		switch(this.stateSelected) {
-		case 0: this.stateSelected = 1; break;
-		case 1: this.stateSelected = 2; break;
-		case 2: this.stateSelected = 3; break;
-		case 3: this.stateSelected = 1; break;
+		case DrawingState.NOTHING_SELECTED: this.stateSelected = DrawingState.STARTING_POINT_SELECTED; break;
+		case DrawingState.STARTING_POINT_SELECTED: this.stateSelected = DrawingState.WIDTH_POINT_SELECTED; break;
+		case DrawingState.WIDTH_POINT_SELECTED: this.stateSelected = DrawingState.HEIGTH_POINT_SELECTED; break;
+		case DrawingState.HEIGTH_POINT_SELECTED: this.stateSelected = DrawingState.STARTING_POINT_SELECTED; break;
 		default: break;}
 	}
 	
@@ -27,9 +27,9 @@ public class ClickSequenceStateHolder {
 		// 2 becomes 1
 		// 3 becomes 2
 		switch(this.stateSelected) {
-		case 1: this.stateSelected = 0; break;
-		case 2: this.stateSelected = 1; break;
-		case 3: this.stateSelected = 2; break;
+		case DrawingState.STARTING_POINT_SELECTED: this.stateSelected = DrawingState.NOTHING_SELECTED; break;
+		case DrawingState.WIDTH_POINT_SELECTED: this.stateSelected = DrawingState.STARTING_POINT_SELECTED; break;
+		case DrawingState.HEIGTH_POINT_SELECTED: this.stateSelected = DrawingState.WIDTH_POINT_SELECTED; break;
 		default: break;}
 	}
 	

@@ -394,13 +394,13 @@ public class StartupWizard : MonoBehaviour
 		}
 		else
 		{
-			return maxLengthSliderValueUS * 2.5f;
+			return maxLengthSliderValueUS * Configuration.US_MEASURES_CONSTANT;
 		}
 	}
 
 	public static void setMaxLengthSliderValue(float maxLengthSliderValue)
 	{
 		StartupWizard.maxLengthSliderValue = maxLengthSliderValue;
-		StartupWizard.maxLengthSliderValueUS = maxLengthSliderValue / 2.5f;
+		StartupWizard.maxLengthSliderValueUS = maxLengthSliderValue / Configuration.US_MEASURES_CONSTANT;
 	}
 }

@@ -1061,10 +1061,10 @@ public class GraphicUtils
 
 	public static Validation checkMinWidthBounds (Vector3 startingPoint, Vector3 newPosition) {
 		float span = ObjectCoordinate.getWidth (startingPoint, newPosition);
-		if(  ( Configuration.CURRENT_MODULE_SIZE == 10f && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_CROSSWIRE )
-			|| ( Configuration.CURRENT_MODULE_SIZE == 15f && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_EXPOWIRE )
-			|| ( Configuration.CURRENT_MODULE_SIZE == 20f && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_TRUSSWIRE )
-			|| ( Configuration.CURRENT_MODULE_SIZE == 25f && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_TECHWIRE ) ) {
+		if(  ( Configuration.CURRENT_MODULE_SIZE == Configuration.CROSSWIRE_SMALLEST_MODULE_SIZE && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_CROSSWIRE )
+			|| ( Configuration.CURRENT_MODULE_SIZE == Configuration.OEM_SMALLEST_MODULE_SIZE && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_EXPOWIRE )
+			|| ( Configuration.CURRENT_MODULE_SIZE == Configuration.TRUSSWIRE_SMALLEST_MODULE_SIZE && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_TRUSSWIRE )
+			|| ( Configuration.CURRENT_MODULE_SIZE == Configuration.TECHWIRE_SMALLEST_MODULE_SIZE && span < Configuration.MIN_DISTANCE_BETWEEN_XMODULE_PILLARS_TECHWIRE ) ) {
 			return new Validation (false, Configuration.VALIDATION_POSITION_LESS_THAN_MIN_MODULE_SIZE);
 		}
 		return new Validation (true, null);
