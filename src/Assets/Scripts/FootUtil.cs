@@ -9,10 +9,10 @@ public class FootUtil
 		ArrayList newList=new ArrayList();
 		foreach(DictionaryEntry entry in columns)
 		{
-			ArrayList temp=(ArrayList)entry.Value;
-			foreach(FloorCoordinate first in temp)
+			ArrayList coordinates=(ArrayList)entry.Value;
+			foreach(FloorCoordinate first in coordinates)
 			{
-				foreach(FloorCoordinate second in temp)
+				foreach(FloorCoordinate second in coordinates)
 				{
 					newList.Add(new CollissionPair(GlobalAbstraction.instance.getObjectFromModel(first.getXmoduleId()), GlobalAbstraction.instance.getObjectFromModel(second.getXmoduleId())));	
 				}
@@ -48,9 +48,9 @@ public class FootUtil
 				currentXModule=GlobalAbstraction.instance.getObjectFromModel(id);
 				if(previousXmodule!=null && currentXModule!=null)
 				{
-					Vector3 xmodule1=previousXmodule.getObjectCoordinate().getWidthPoint()-previousXmodule.getObjectCoordinate().getStartingPoint();
-					Vector3 xmodule2=currentXModule.getObjectCoordinate().getWidthPoint()-currentXModule.getObjectCoordinate().getStartingPoint();
-					if(Vector3.Dot(xmodule1,xmodule2)==0)
+					Vector3 previousDirection=previousXmodule.getObjectCoordinate().getWidthPoint()-previousXmodule.getObjectCoordinate().getStartingPoint();
+					Vector3 currentDirection=currentXModule.getObjectCoordinate().getWidthPoint()-currentXModule.getObjectCoordinate().getStartingPoint();
+					if(Vector3.Dot(previousDirection,currentDirection)==0)
 					{
 						cluster.setSize(Configuration.Footsize.SMALL);
 						break;
@@ -65,35 +65,35 @@ public class FootUtil
 			foreach(string id in ids)
 			{
 				XModule xmodule=GlobalAbstraction.instance.getObjectFromModel(id);
-				Cube cube1=xmodule.getLowerLeftCube();
-				if(cube1!=null)
+				Cube cube=xmodule.getLowerLeftCube();
+				if(cube!=null)
 				{
-					Vector3 cubesPosition=cube1.getCube().transform.position;
+					Vector3 cubesPosition=cube.getCube().transform.position;
 					if(cubesPosition.y<2)
 					{
-						if(cube1.hasFoot())
+						if(cube.hasFoot())
 						{
-							Object.Destroy(cube1.getFoot().getElement());
+							Object.Destroy(cube.getFoot().getElement());
 						}
-						if(cube1.isVisible())
+						if(cube.isVisible())
 						{
-							cube1.setFoot(GraphicUtils.createFoot(cube1.getCube().transform.position,cube1.getCube().transform,"Foot",cluster.getSize()));
+							cube.setFoot(GraphicUtils.createFoot(cube.getCube().transform.position,cube.getCube().transform,"Foot",cluster.getSize()));
 						}
 					}
 				}
-				cube1=xmodule.getLowerRightCube();
-				if(cube1!=null)
+				cube=xmodule.getLowerRightCube();
+				if(cube!=null)
 				{
-					Vector3 cubesPosition=cube1.getCube().transform.position;
+					Vector3 cubesPosition=cube.getCube().transform.position;
 					if(cubesPosition.y<2)
 					{
-						if(cube1.hasFoot())
+						if(cube.hasFoot())
 						{
-							Object.Destroy(cube1.getFoot().getElement());
+							Object.Destroy(cube.getFoot().getElement());
 						}
-						if(cube1.isVisible())
+						if(cube.isVisible())
 						{
-							cube1.setFoot(GraphicUtils.createFoot(cube1.getCube().transform.position,cube1.getCube().transform,"Foot",cluster.getSize()));
+							cube.setFoot(GraphicUtils.createFoot(cube.getCube().transform.position,cube.getCube().transform,"Foot",cluster.getSize()));
 						}
 					}
 				}

@@ -154,23 +154,23 @@ public class ObjectCoordinate {
 	}
 
 	public static string getDimensionsAsString(Vector3 start, Vector3 width, Vector3 height) {
-		var indexN = getWidth (start, width);
-		var indexA = getHeight (width, height);
-		var indexM = " cm";
+		var widthValue = getWidth (start, width);
+		var heightValue = getHeight (width, height);
+		var measure = " cm";
 		
 		if (StartupWizard.us) {
-			indexM = "\"";
-			indexN = Mathf.Round (indexN / Configuration.US_MEASURES_CONSTANT);
-			indexA = Mathf.Round (indexA / Configuration.US_MEASURES_CONSTANT);	
+			measure = "\"";
+			widthValue = Mathf.Round (widthValue / Configuration.US_MEASURES_CONSTANT);
+			heightValue = Mathf.Round (heightValue / Configuration.US_MEASURES_CONSTANT);	
 		}
 
-		var indexX = "Width: " + indexN + indexM;
+		var dimensions = "Width: " + widthValue + measure;
 			
 		if (!height.Equals(Vector3.zero)) {
-			indexX += "\nHeight: " + indexA + indexM;
+			dimensions += "\nHeight: " + heightValue + measure;
 		}
 		
-		return indexX;
+		return dimensions;
 	}
 
 	/**

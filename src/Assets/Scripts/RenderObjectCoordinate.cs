@@ -20,12 +20,12 @@ public class RenderObjectCoordinate {
 	 */ 
 	public void renderLines(Vector3 startingPoint, Vector3 widthPoint, Vector3 heightPoint) {
 		GameObject[] lineRenderers = Configuration.getLineRenderers ();
-		Vector3 indexL = new Vector3 (startingPoint.x, heightPoint.y, startingPoint.z);
+		Vector3 startingPointAtHeight = new Vector3 (startingPoint.x, heightPoint.y, startingPoint.z);
 		DrawLines.drawLine (lineRenderers [0], startingPoint, widthPoint);
 		DrawLines.drawLine (lineRenderers [1], widthPoint, heightPoint);
 		DrawLines.drawLine (lineRenderers [2], heightPoint, startingPoint);
-		DrawLines.drawLine (lineRenderers [3], startingPoint, indexL);
-		DrawLines.drawLine (lineRenderers [4], indexL, heightPoint);
+		DrawLines.drawLine (lineRenderers [3], startingPoint, startingPointAtHeight);
+		DrawLines.drawLine (lineRenderers [4], startingPointAtHeight, heightPoint);
 	}
 	
 	/**

@@ -65,61 +65,61 @@ public class TopModuleBuilder {
 		}
 		
 		
-		Vector3 xsnapped = GraphicUtils.findSnappedYPosition(newObjectCoordinate);
+		Vector3 snappedHeightPoint = GraphicUtils.findSnappedYPosition(newObjectCoordinate);
 
 		// prevents flickering
-		if (xsnapped.y == oldYPos) {
+		if (snappedHeightPoint.y == oldYPos) {
 			return;
 		}
 		
 		// Nothing found yet
-		if (xsnapped.Equals(Vector3.zero)) {
+		if (snappedHeightPoint.Equals(Vector3.zero)) {
 			return;
 		}
 		
-		newObjectCoordinate.setHeightPoint(xsnapped);
+		newObjectCoordinate.setHeightPoint(snappedHeightPoint);
 		
 		// Check if max y is trespassed 
-		Validation yValidation = GraphicUtils.checkBoundsAndCollisionYDirection (xsnapped);
+		Validation yValidation = GraphicUtils.checkBoundsAndCollisionYDirection (snappedHeightPoint);
 		if (!yValidation.isOK ()) {
 			Vector3 old = newObjectCoordinate.getWidthPoint();
-			Vector3 zModifiedHeigthPoint = new Vector3(old.x, Configuration.GENERAL_MAX_HEIGTH/10f, old.z);
-			newObjectCoordinate.setHeightPoint (zModifiedHeigthPoint);
+			Vector3 modifiedHeightPoint = new Vector3(old.x, Configuration.GENERAL_MAX_HEIGTH/10f, old.z);
+			newObjectCoordinate.setHeightPoint (modifiedHeightPoint);
 		}
 		
 		
 		// Check if min y is respected
-		Validation heightValidation = GraphicUtils.checkMinHeigthBounds (xsnapped, newObjectCoordinate.getStartingPoint().y);
+		Validation heightValidation = GraphicUtils.checkMinHeigthBounds (snappedHeightPoint, newObjectCoordinate.getStartingPoint().y);
 		if (!heightValidation.isOK()) {
 			Vector3 old = newObjectCoordinate.getWidthPoint();
-			Vector3 zModifiedHeigthPoint;
+			Vector3 modifiedHeightPoint;
 			if (StartupWizard.toggle10x10) {
-				zModifiedHeigthPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_CROSSWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
+				modifiedHeightPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_CROSSWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
 			} else if (StartupWizard.toggle15x15) {
-				zModifiedHeigthPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_OEM / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
+				modifiedHeightPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_OEM / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
 			} else if (StartupWizard.toggle20x20) {
-				zModifiedHeigthPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_TRUSSWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
+				modifiedHeightPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_TRUSSWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
 			} else {
-				zModifiedHeigthPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_TECHWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
+				modifiedHeightPoint = new Vector3 (old.x,(Configuration.MIN_HEIGHT_OF_XMODULE_TECHWIRE / 10f) + newObjectCoordinate.getStartingPoint().y,old.z);
 			}
 
 			
-			if(GraphicUtils.checkNextToCube(newObjectCoordinate.getStartingPoint(),newObjectCoordinate.getWidthPoint(), zModifiedHeigthPoint, null)) {
+			if(GraphicUtils.checkNextToCube(newObjectCoordinate.getStartingPoint(),newObjectCoordinate.getWidthPoint(), modifiedHeightPoint, null)) {
 				if (StartupWizard.toggle10x10) {
-					zModifiedHeigthPoint = new Vector3(zModifiedHeigthPoint.x, zModifiedHeigthPoint.y + 1f, zModifiedHeigthPoint.z);		
+					modifiedHeightPoint = new Vector3(modifiedHeightPoint.x, modifiedHeightPoint.y + 1f, modifiedHeightPoint.z);		
 				} else if (StartupWizard.toggle15x15) {
-					zModifiedHeigthPoint = new Vector3(zModifiedHeigthPoint.x, zModifiedHeigthPoint.y + 1.5f, zModifiedHeigthPoint.z);		
+					modifiedHeightPoint = new Vector3(modifiedHeightPoint.x, modifiedHeightPoint.y + 1.5f, modifiedHeightPoint.z);		
 				} else if (StartupWizard.toggle20x20) {
-					zModifiedHeigthPoint = new Vector3(zModifiedHeigthPoint.x, zModifiedHeigthPoint.y + 2f, zModifiedHeigthPoint.z);		
+					modifiedHeightPoint = new Vector3(modifiedHeightPoint.x, modifiedHeightPoint.y + 2f, modifiedHeightPoint.z);		
 				} else {
-					zModifiedHeigthPoint = new Vector3(zModifiedHeigthPoint.x, zModifiedHeigthPoint.y + 2.5f, zModifiedHeigthPoint.z);		
+					modifiedHeightPoint = new Vector3(modifiedHeightPoint.x, modifiedHeightPoint.y + 2.5f, modifiedHeightPoint.z);		
 				}
 			} 
-			newObjectCoordinate.setHeightPoint (zModifiedHeigthPoint);
+			newObjectCoordinate.setHeightPoint (modifiedHeightPoint);
 		}
 		
 		// prevent to place xmodule next to cube
-		if (GraphicUtils.checkNextToCube(newObjectCoordinate.getStartingPoint(),newObjectCoordinate.getWidthPoint(), xsnapped, null)) {
+		if (GraphicUtils.checkNextToCube(newObjectCoordinate.getStartingPoint(),newObjectCoordinate.getWidthPoint(), snappedHeightPoint, null)) {
 			return;
 		}
 		
@@ -130,7 +130,7 @@ public class TopModuleBuilder {
 		RenderCoordinateTextBox.renderCoordinateTextBox(newObjectCoordinate.getStartingPoint(), newObjectCoordinate.getWidthPoint(), newObjectCoordinate.getHeightPoint());
 		
 		// Update old y position to improve flickering behaviour
-		oldYPos = xsnapped.y;
+		oldYPos = snappedHeightPoint.y;
 	}
 
 	/**

@@ -16,12 +16,12 @@ public class BannerIDSupplier
 		}
 		else
 		{
-			int temp = counter % IDs.Length;
-			if(temp == 0)
+			int index = counter % IDs.Length;
+			if(index == 0)
 			{
 				idNum ++;
 			}
-			return IDs[temp] + "" + idNum;
+			return IDs[index] + "" + idNum;
 		}
 	}
 	public static void reset()

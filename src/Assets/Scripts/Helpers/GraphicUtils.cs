@@ -145,36 +145,36 @@ public class GraphicUtils
 
 	public static Vector3 snapZ(Vector3 origin) {
 		float newZPos = 0;
-		float remainder = origin.z;
+		float coordinate = origin.z;
 		if(StartupWizard.toggle10x10) {
-			float remainder2 = remainder - Mathf.Floor(remainder);
-			newZPos = remainder2 >= 0.5 ? Mathf.Ceil(origin.z) : Mathf.Floor(origin.z);
+			float remainder = coordinate - Mathf.Floor(coordinate);
+			newZPos = remainder >= 0.5 ? Mathf.Ceil(origin.z) : Mathf.Floor(origin.z);
 		} else if(StartupWizard.toggle15x15) {
-			float remainder2 = remainder % 1.5f;
-			if(remainder2 >= 0.75f) {
-				newZPos = remainder - remainder2 + 1.5f;
+			float remainder = coordinate % 1.5f;
+			if(remainder >= 0.75f) {
+				newZPos = coordinate - remainder + 1.5f;
 			} else {
-				newZPos = remainder - remainder2;
+				newZPos = coordinate - remainder;
 			}
 		}  else if(StartupWizard.toggle20x20) {
-			float remainder2 = remainder % 2;
-			remainder2--;
-			if(Mathf.Abs(remainder2) >= 1) {
-				if(remainder > 0) {
-					newZPos = remainder - remainder2 + 2;
+			float remainder = coordinate % 2;
+			remainder--;
+			if(Mathf.Abs(remainder) >= 1) {
+				if(coordinate > 0) {
+					newZPos = coordinate - remainder + 2;
 				} else {
-					newZPos = remainder - remainder2 - 2;
+					newZPos = coordinate - remainder - 2;
 				}
 			} else {
-				newZPos = remainder - remainder2;
+				newZPos = coordinate - remainder;
 			}
 		}  else {
-			float remainder2 = remainder % 2.5f;
+			float remainder = coordinate % 2.5f;
 			
-			if(remainder2 >= 1.25f) {
-				newZPos = remainder - remainder2 + 2.5f;
+			if(remainder >= 1.25f) {
+				newZPos = coordinate - remainder + 2.5f;
 			} else {
-				newZPos = remainder - remainder2;
+				newZPos = coordinate - remainder;
 			}
 		}
 		return new Vector3(origin.x, origin.y, newZPos);
@@ -428,20 +428,20 @@ public class GraphicUtils
 		Segment rightSegment = createSegment (oc, gameObject, XModule.RIGHT_CONST);
 		Segment leftSegment = createSegment (oc, gameObject, XModule.LEFT_CONST);
 
-		float CANVAS_SIZE;
+		float canvasSize;
 		if(StartupWizard.toggle10x10) {
-			CANVAS_SIZE = 1;
+			canvasSize = 1;
 		} else if (StartupWizard.toggle15x15) {
-			CANVAS_SIZE = 1.5f;
+			canvasSize = 1.5f;
 		} else if (StartupWizard.toggle20x20) {
-			CANVAS_SIZE = 2;
+			canvasSize = 2;
 		} else {
-			CANVAS_SIZE = 2.5f;
+			canvasSize = 2.5f;
 		}
 
 		backCanvas = createCanvas (new Vector3 (modularWidth - Configuration.BANNER_SPACER_SIZE, modularHeight - Configuration.BANNER_SPACER_SIZE, 0.1f),
 		                             oc.getStartingPoint (),
-		                             new Vector3 (CANVAS_SIZE, CANVAS_SIZE, 0),
+		                             new Vector3 (canvasSize, canvasSize, 0),
 		                             gameObject.transform, XModule.CANVAS_CONST);
 		
 		// Rotating the top banner
@@ -468,7 +468,7 @@ public class GraphicUtils
 			
 			frontCanvas = createCanvas (new Vector3 (modularWidth - Configuration.BANNER_SPACER_SIZE, modularHeight - Configuration.BANNER_SPACER_SIZE, 0.1f),
 			                                       oc.getStartingPoint (),
-			                                       new Vector3 (CANVAS_SIZE, CANVAS_SIZE, yOffset),
+			                                       new Vector3 (canvasSize, canvasSize, yOffset),
 			                                       gameObject.transform, XModule.CANVAS_CONST);
 			
 			if(configuration.getTextBackID() == null) {

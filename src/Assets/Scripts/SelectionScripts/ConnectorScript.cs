@@ -104,9 +104,9 @@ public class ConnectorScript : AbstractSelectionScript
 					// find new cord for connector
 					
 					Vector3 oldPos = this.lastDragPosition;
-					Vector3 oldP = new Vector3(oldPos.x, oldPos.y + 10.0f, oldPos.z);
+					Vector3 oldPosAbove = new Vector3(oldPos.x, oldPos.y + 10.0f, oldPos.z);
 					
-					Vector3 newPos = findStartingPointY(oldPos, oldP);
+					Vector3 newPos = findStartingPointY(oldPos, oldPosAbove);
 					
 					float newPosY;
 					
@@ -235,14 +235,14 @@ public class ConnectorScript : AbstractSelectionScript
 					if (currentDistanceFromZeroX != 0)
 					{
 						// find the modules X coordinates
-						Module[] modules_ = XModuleUtils.findClosestHorizontalModules(this.segment, connector, true);
-						if (modules_ == null)
+						Module[] closestModules = XModuleUtils.findClosestHorizontalModules(this.segment, connector, true);
+						if (closestModules == null)
 						{
 							return;
 						}
 						
-						Module module1 = modules_[1];
-						Module module2 = modules_[0];
+						Module module1 = closestModules[1];
+						Module module2 = closestModules[0];
 						
 						if (module1 == null || module2 == null) 
 						{
@@ -358,14 +358,14 @@ public class ConnectorScript : AbstractSelectionScript
 					else
 					{
 						// X = 0, lets break the rule and move the stuff.				
-						Module[] modules_ = XModuleUtils.findClosestHorizontalModules(this.segment, connector, false);
+						Module[] closestModules = XModuleUtils.findClosestHorizontalModules(this.segment, connector, false);
 						
-						if (modules_ == null) {
+						if (closestModules == null) {
 							return;
 						}
 						
-						Module module1 = modules_[0];
-						Module module2 = modules_[1];
+						Module module1 = closestModules[0];
+						Module module2 = closestModules[1];
 						
 						if (module1 == null || module2 == null) {
 							return;

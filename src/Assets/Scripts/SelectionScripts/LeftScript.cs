@@ -36,18 +36,18 @@ public class LeftScript : AbstractSelectionScript
 			{
 				Vector3 snappedPos = GraphicUtils.snap3D(new Vector3(newPositionInPlane.x, 0.0f, newPositionInPlane.z));
 
-				Validation val = GraphicUtils.checkBoundsAndCollisionAtStartingPoint(this.scene, this.xmodule.getObjectCoordinate(), 
+				Validation boundsValidation = GraphicUtils.checkBoundsAndCollisionAtStartingPoint(this.scene, this.xmodule.getObjectCoordinate(), 
 				                                                                                snappedPos,
 				                                                                                this.xmodule.getID(),
 				                                                                                null);
-				if (!val.isOK())
+				if (!boundsValidation.isOK())
 				{
 					return;
 				}
 
-				Validation val2 = GraphicUtils.checkMinWidthBounds(snappedPos, this.xmodule.getObjectCoordinate().getWidthPoint());
+				Validation minWidthValidation = GraphicUtils.checkMinWidthBounds(snappedPos, this.xmodule.getObjectCoordinate().getWidthPoint());
 
-				if (!val2.isOK())
+				if (!minWidthValidation.isOK())
 				{
 					return;
 				}

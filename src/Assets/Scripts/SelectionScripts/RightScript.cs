@@ -27,14 +27,14 @@ public class RightScript : AbstractSelectionScript {
 			UnityEngine.Vector3 newWidthPoint = GraphicUtils.snap3D(new UnityEngine.Vector3(worldCoordinate.x, 0, worldCoordinate.z));
 				
 			// check bounds and collision
-			Validation val2 = GraphicUtils.checkBoundsAndCollisionAtWidthPoint(scene, xmodule.getObjectCoordinate(),
+			Validation boundsValidation = GraphicUtils.checkBoundsAndCollisionAtWidthPoint(scene, xmodule.getObjectCoordinate(),
 				newWidthPoint, this.xmodule.getID(), null);
-			if (!val2.isOK())
+			if (!boundsValidation.isOK())
 				return;
 
 			// check dist between p1 and p2
-			Validation zavVal = GraphicUtils.checkMinWidthBounds(this.xmodule.getObjectCoordinate().getStartingPoint(), newWidthPoint);
-			if (!zavVal.isOK())
+			Validation minWidthValidation = GraphicUtils.checkMinWidthBounds(this.xmodule.getObjectCoordinate().getStartingPoint(), newWidthPoint);
+			if (!minWidthValidation.isOK())
 				return;
 			
 			// check legal position

@@ -36,15 +36,15 @@ public class TopScript : AbstractSelectionScript {
 				return;
 				
 			// check bounds and collision
-			Validation val2 = GraphicUtils.checkBoundsAndCollisionYDirection(newPoint);
-			if (!val2.isOK())
+			Validation boundsValidation = GraphicUtils.checkBoundsAndCollisionYDirection(newPoint);
+			if (!boundsValidation.isOK())
 				return;
 				
 			this.xmodule.getObjectCoordinate().setHeightPoint(newPoint);
 			
 			// check distance between points
-			Validation zavVal = GraphicUtils.checkMinHeigthBounds(newPoint, this.xmodule.getObjectCoordinate().getStartingPoint().y);
-			if (!zavVal.isOK())
+			Validation minHeightValidation = GraphicUtils.checkMinHeigthBounds(newPoint, this.xmodule.getObjectCoordinate().getStartingPoint().y);
+			if (!minHeightValidation.isOK())
 			{
 				UnityEngine.Vector3 newMinPoint;
 				if (StartupWizard.toggle10x10)

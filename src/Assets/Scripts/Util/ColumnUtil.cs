@@ -39,28 +39,28 @@ public class ColumnUtil {
 				
 				// SORT COORDINATES BASED ON Y VALUE
 				filteredCoordinates.Sort(new FloorCoordinatesComparator());
-				FloorCoordinate[] xd = (FloorCoordinate[]) filteredCoordinates.ToArray(typeof (FloorCoordinate));
+				FloorCoordinate[] sortedCoordinates = (FloorCoordinate[]) filteredCoordinates.ToArray(typeof (FloorCoordinate));
 				
 				// BUILD COLUMN
 				ArrayList columnModules = new ArrayList();
 				ArrayList columnConnectors = new ArrayList();
-				XModule myXmosule = null; // same for all
-				for(int i=0; i<(xd.Length-1); i++) {
-					if(xd[i].getCube().isVisible()) {
-						if(myXmosule==null) myXmosule = GlobalAbstraction.instance.getObjectFromModel(xd[i].getXmoduleId());
+				XModule columnXModule = null; // same for all
+				for(int i=0; i<(sortedCoordinates.Length-1); i++) {
+					if(sortedCoordinates[i].getCube().isVisible()) {
+						if(columnXModule==null) columnXModule = GlobalAbstraction.instance.getObjectFromModel(sortedCoordinates[i].getXmoduleId());
 						
-						Vector3 pos1 = xd[i].getCube().getElement().transform.position;
+						Vector3 pos1 = sortedCoordinates[i].getCube().getElement().transform.position;
 						Vector3 pos2;
 						Vector3 pos3;
 						if(StartupWizard.toggle10x10 || StartupWizard.toggle20x20) {
-							pos2 = floorYCoordinate(xd[i].getCube().getElement().transform.position);
-							pos3 = ceilYCoordinate(xd[i+1].getCube().getElement().transform.position);
+							pos2 = floorYCoordinate(sortedCoordinates[i].getCube().getElement().transform.position);
+							pos3 = ceilYCoordinate(sortedCoordinates[i+1].getCube().getElement().transform.position);
 						} else if(StartupWizard.toggle15x15) {
-							pos2 = floorYCoordinateX15(xd[i].getCube().getElement().transform.position);
-							pos3 = ceilYCoordinateX15(xd[i+1].getCube().getElement().transform.position);
+							pos2 = floorYCoordinateX15(sortedCoordinates[i].getCube().getElement().transform.position);
+							pos3 = ceilYCoordinateX15(sortedCoordinates[i+1].getCube().getElement().transform.position);
 						} else {
-							pos2 = floorYCoordinateX25(xd[i].getCube().getElement().transform.position);
-							pos3 = ceilYCoordinateX25(xd[i+1].getCube().getElement().transform.position);
+							pos2 = floorYCoordinateX25(sortedCoordinates[i].getCube().getElement().transform.position);
+							pos3 = ceilYCoordinateX25(sortedCoordinates[i+1].getCube().getElement().transform.position);
 						}
 
 						float height = calculateHeight(pos2, pos3);
@@ -80,7 +80,7 @@ public class ColumnUtil {
 						for(int j=0; j<numberOfFullSizeCubes; j++) {
 							float yScale = Configuration.MAX_MODULE_SIZE;
 
-							string direction = findDirectionForColumn(xd[i].getDirection(), myXmosule, pos1);
+							string direction = findDirectionForColumn(sortedCoordinates[i].getDirection(), columnXModule, pos1);
 							Vector3 sizeOfModule = GraphicUtils.calculateSizeOfModule(yScale, direction);
 							
 							Vector3 ceilPos;
@@ -99,10 +99,10 @@ public class ColumnUtil {
                                                                     );
 							
 							GameObject moduleInstance = null;
-							if(myXmosule.getColumnSegment1() == null) {
-								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, myXmosule.getParent().transform, XModule.COLUMN_CONST1);	
+							if(columnXModule.getColumnSegment1() == null) {
+								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, columnXModule.getParent().transform, XModule.COLUMN_CONST1);	
 							} else {
-								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, myXmosule.getParent().transform, XModule.COLUMN_CONST2);	
+								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, columnXModule.getParent().transform, XModule.COLUMN_CONST2);	
 							}
 							GraphicUtils.createDimensionsOnGameObject(moduleInstance, sizeOfModule, direction);
 							
@@ -122,7 +122,7 @@ public class ColumnUtil {
 							} else {
 								connectorInstance.transform.localScale = new Vector3(3f, 0.2f, 3f);	
 							}
-							connectorInstance.transform.parent = myXmosule.getParent().transform;
+							connectorInstance.transform.parent = columnXModule.getParent().transform;
 							connectorInstance.transform.position =
 								new Vector3(
 					           		pos1.x,
@@ -135,7 +135,7 @@ public class ColumnUtil {
 						}
 
 						if(remainingHeight > 0f) {
-							string direction = isRightOrLeftModule(myXmosule.getLowerLeftCube(), pos1);
+							string direction = isRightOrLeftModule(columnXModule.getLowerLeftCube(), pos1);
 							Vector3 sizeOfModule = GraphicUtils.calculateSizeOfModule(remainingHeight, direction);
 							
 							Vector3 ceilPos;
@@ -157,24 +157,24 @@ public class ColumnUtil {
                                                                     );
 	
 							GameObject moduleInstance = null;
-							if(myXmosule.getColumnSegment1() == null) {
-								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, myXmosule.getParent().transform, XModule.COLUMN_CONST1);	
+							if(columnXModule.getColumnSegment1() == null) {
+								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, columnXModule.getParent().transform, XModule.COLUMN_CONST1);	
 							} else {
-								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, myXmosule.getParent().transform, XModule.COLUMN_CONST2);	
+								moduleInstance = GraphicUtils.createGameObject(sizeOfModule, positionOfModule, columnXModule.getParent().transform, XModule.COLUMN_CONST2);	
 							}
-							GraphicUtils.createDimensionsOnGameObject(moduleInstance, sizeOfModule, findDirectionForColumn(xd[i].getDirection(), myXmosule, pos1));
+							GraphicUtils.createDimensionsOnGameObject(moduleInstance, sizeOfModule, findDirectionForColumn(sortedCoordinates[i].getDirection(), columnXModule, pos1));
 							columnModules.Add(new Module(moduleInstance));
 						}
 					}	
 				}
 
-				if(myXmosule == null) continue; // no visible coordinate to build the column from
+				if(columnXModule == null) continue; // no visible coordinate to build the column from
 				Module[] cModules = (Module[]) columnModules.ToArray(typeof (Module));
 				Connector[] cConnectors = (Connector[]) columnConnectors.ToArray(typeof (Connector));
-				if(myXmosule.getColumnSegment1() == null) {
-					myXmosule.setColumnSegment1(new Segment(cModules, cConnectors, null, XModule.COLUMN_CONST1));	
+				if(columnXModule.getColumnSegment1() == null) {
+					columnXModule.setColumnSegment1(new Segment(cModules, cConnectors, null, XModule.COLUMN_CONST1));	
 				} else {
-					myXmosule.setColumnSegment2(new Segment(cModules, cConnectors, null, XModule.COLUMN_CONST2));	
+					columnXModule.setColumnSegment2(new Segment(cModules, cConnectors, null, XModule.COLUMN_CONST2));	
 				}
 			}
 		}

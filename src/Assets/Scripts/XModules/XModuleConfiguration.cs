@@ -8,7 +8,7 @@ using System.Collections;
 /// </summary>
 public class XModuleConfiguration
 {
-    private static int IDGenerator = 0;
+    private static int nextID = 0;
     private string ID;
     private string xmoParentID;
     private ArrayList topChildren;
@@ -33,7 +33,7 @@ public class XModuleConfiguration
     public XModuleConfiguration(ObjectCoordinate objectCoordinate)
     {
         this.objectCoordinate = objectCoordinate;
-        ID = "" + IDGenerator++;
+        ID = "" + nextID++;
         xmoParentID = null;
         hasBottom = true;
         hasCanvas = true;
@@ -45,12 +45,12 @@ public class XModuleConfiguration
         this.objectCoordinate = objectCoordinate;
         if (ID == null)
         {
-            this.ID = "" + IDGenerator++;
+            this.ID = "" + nextID++;
         }
         else
         {
             this.ID = ID;
-            IDGenerator = Math.Max(IDGenerator, int.Parse(ID) + 1);
+            nextID = Math.Max(nextID, int.Parse(ID) + 1);
         }
         this.xmoParentID = xmoParentID;
         hasBottom = true;
@@ -63,7 +63,7 @@ public class XModuleConfiguration
     public XModuleConfiguration(ObjectCoordinate objectCoordinate, string xmoParentID, string frontCanvasImagePath, string backCanvasImagePath)
     {
         this.objectCoordinate = objectCoordinate;
-        ID = "" + IDGenerator++;
+        ID = "" + nextID++;
         this.xmoParentID = xmoParentID;
         hasBottom = true;
         hasCanvas = true;
