@@ -301,6 +301,7 @@ public class CreateXModuleInstance : MonoBehaviour
 	{
 		Vector3 target;
 		Transform transformClicked = GraphicUtils.getTransformClickedOn(Input.mousePosition);
+		initiatingComponentID = "";
 		
 		if(transformClicked != null) 
 		{
@@ -411,7 +412,7 @@ public class CreateXModuleInstance : MonoBehaviour
 
 		float angle = Vector3.Angle(arrow, ending);
 		// If angle is like < 45 or >= 135 && < 180 project on X axis
-		if(angle < 45 || (angle >= 135 && angle < 180))
+		if(angle < 45 || (angle >= 135 && angle <= 180))
 		{
 			Vector3 projectedPositionOnX = Vector3.Project(ending, arrow);
 			return projectedPositionOnX + startingPoint;

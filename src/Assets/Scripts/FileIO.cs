@@ -34,7 +34,7 @@ public class FileIO : MonoBehaviour {
         copyImagesIntoSaveDirectory();
 
         // Need to use this to print utf-8 characters
-        XmlTextWriter xmlWriter = new XmlTextWriter(filename + ".xml", System.Text.Encoding.UTF8);
+        using XmlTextWriter xmlWriter = new XmlTextWriter(filename + ".xml", System.Text.Encoding.UTF8);
         xmlWriter.WriteStartDocument();
         xmlWriter.WriteComment("X-Sketch File Format");
         xmlWriter.WriteStartElement("Scene");
@@ -221,7 +221,7 @@ public class FileIO : MonoBehaviour {
 
 
     public void loadScene(string fileName, bool template) {
-        XmlTextReader reader = new XmlTextReader(fileName);
+        using XmlTextReader reader = new XmlTextReader(fileName);
         reader.XmlResolver = null;
 
         ArrayList configurations = new ArrayList();

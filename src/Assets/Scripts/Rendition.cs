@@ -33,6 +33,7 @@ public class Rendition
         xmodule.getParent().transform.RotateAround(xmodule.getConfiguration().getObjectCoordinate().getStartingPoint(), Vector3.up, -1 * xmodule.getRotationAngle());
         GameObject tempParent = new GameObject();
         tempParent.transform.position = xmodule.getParent().transform.position;
+        GlobalAbstraction.getRenderedObjectsList().Add(tempParent);
         ArrayList cubes = XModuleUtils.getCubesAsList(xmodule);
         foreach (Cube cube in cubes) {
             if (!cube.isVisible()) {

@@ -101,11 +101,12 @@ public class RightClick : MonoBehaviour {
     }
 
 	private IEnumerator fetch(string pathToFile) {
+		Transform canvas = selectedTransform;
 		WWW www = new WWW(FileIO.getFilePrefix() + pathToFile);
 		yield return www;
 		GlobalAbstraction.instance.addLoadedImage(www.texture, pathToFile);
-		selectedTransform.GetComponent<Renderer>().material.mainTexture = www.texture;
-		selectedTransform.GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
+		canvas.GetComponent<Renderer>().material.mainTexture = www.texture;
+		canvas.GetComponent<Renderer>().material.color = Configuration.BACKGROUND_COLOR;
 	}
 	
 	protected void CancelFile()

@@ -348,6 +348,7 @@ public class StartupWizard : MonoBehaviour
 		lengthSliderValueUS =  200;
 		widthSliderValueUS =  200;
 		maxLengthSliderValue = 100f;
+		maxLengthSliderValueUS = 40f;
 		toggle10x10 = true;
 		toggle15x15 = false;
 		toggle20x20 = false;

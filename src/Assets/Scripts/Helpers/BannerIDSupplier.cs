@@ -27,6 +27,6 @@ public class BannerIDSupplier
 	public static void reset()
 	{
 		counter = -1;
-
+		idNum = 0;
 	}
 }

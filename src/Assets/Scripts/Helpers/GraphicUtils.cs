@@ -122,7 +122,7 @@ public class GraphicUtils
 		}
 		float remainder2 = origin.y % 2.5f;
 		float newYPos2 = 0;
-		if(remainder2 >= 1.5f) {
+		if(remainder2 >= 1.25f) {
 			newYPos2 = origin.y - remainder2 + 2.5f;
 		} else {
 			newYPos2 = origin.y - remainder2;

@@ -326,12 +326,12 @@ public class ConnectorScript : AbstractSelectionScript
 						if (StartupWizard.toggle10x10 || StartupWizard.toggle20x20 || StartupWizard.toggle25x25)
 						{
 							newPos1 = GraphicUtils.round(new Vector3(upperConnectorBound + newHeight1/2, module1.getElement().transform.position.y, module1.getElement().transform.position.z));
-							newPos2 = GraphicUtils.round(new Vector3(lowerConnectorBound - newHeight2/2, module1.getElement().transform.position.y, module2.getElement().transform.position.z));
+							newPos2 = GraphicUtils.round(new Vector3(lowerConnectorBound - newHeight2/2, module2.getElement().transform.position.y, module2.getElement().transform.position.z));
 						}
 						else
 						{
 							newPos1 = new Vector3(upperConnectorBound + newHeight1/2, module1.getElement().transform.position.y, module1.getElement().transform.position.z);
-							newPos2 = new Vector3(lowerConnectorBound - newHeight2/2, module1.getElement().transform.position.y, module2.getElement().transform.position.z);
+							newPos2 = new Vector3(lowerConnectorBound - newHeight2/2, module2.getElement().transform.position.y, module2.getElement().transform.position.z);
 						}
 						
 						module1.getElement().transform.localScale = newScale1;

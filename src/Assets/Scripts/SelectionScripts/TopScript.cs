@@ -9,7 +9,7 @@ public class TopScript : AbstractSelectionScript {
 		{
 			RenderObjectCoordinate.instance.clearLines();
 			isDragging = false;
-			UnityEngine.GUI.enabled = false;
+			showCoordinateTextBox = false;
 			this.oldYPos = Configuration.GRID_ALIGNMENT_CONSTANT.y;
 			GlobalAbstraction.instance.releaseBuildingSemaphor();
 			this.xmodule.getConfiguration().clearConnectorPositions();

@@ -135,7 +135,7 @@ public class ColumnUtil {
 						}
 
 						if(remainingHeight > 0f) {
-							string direction = isRightOrLeftModule(columnXModule.getLowerLeftCube(), pos1);
+							string direction = findDirectionForColumn(sortedCoordinates[i].getDirection(), columnXModule, pos1);
 							Vector3 sizeOfModule = GraphicUtils.calculateSizeOfModule(remainingHeight, direction);
 							
 							Vector3 ceilPos;
